@@ -1,0 +1,17 @@
+using UnityEngine;
+using DigitalOpus.MB.Core;
+
+public class BBGlassLayer : MonoBehaviour
+{	
+	void Start ()
+	{
+	}
+	
+	void Update ()
+	{		
+		if (transform.localScale.x > 0)
+			transform.localScale -= new Vector3(0.01f, 0.01f, 0.01f);
+		else
+			Destroy(gameObject);
+	}
+}

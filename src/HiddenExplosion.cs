@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class HiddenExplosion : MonoBehaviour {
+
+	public GameObject explosion;
+
+	public void HideBoom()
+	{
+		explosion.SetActive(false);
+	}
+}

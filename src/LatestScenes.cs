@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public static class LatestScenes {
+
+	public static bool reloadedBuildingScene = false;
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MoveSourcil : MonoBehaviour {
+
+	public GameObject monster;
+
+	public void SourcilMove()
+	{
+		monster.GetComponent<BBMonster>().SwitchSourcilFromRayCast();
+	}
+}
