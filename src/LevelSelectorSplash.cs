@@ -1,4 +1,3 @@
-using Aperture;
 using UnityEngine;
 
 public class LevelSelectorSplash : MonoBehaviour

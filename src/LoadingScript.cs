@@ -1,4 +1,3 @@
-using Aperture;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 public class LoadingScript : MonoBehaviour

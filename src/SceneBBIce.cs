@@ -1,5 +1,4 @@
 using UnityEngine;
-using RangerUtils;
 
 public class SceneBBIce : MonoBehaviour
 {

@@ -1,0 +1,5 @@
+// The game's own [leaderboard] inspector annotation.
+using UnityEngine;
+
+public class leaderboardAttribute : PropertyAttribute {
+}

@@ -1,0 +1,63 @@
+// Stand-in for the third-party assets the scripts use: the FastPool pool manager, the CShake camera shake, and the DoNotSerialize attribute.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class FastPoolManager
+{
+	static Dictionary<GameObject, FastPool> pools = new Dictionary<GameObject, FastPool>();
+
+	public static FastPool GetPool(Component prefab, bool createIfNotExists = true)
+	{
+		return GetPool(prefab.gameObject, createIfNotExists);
+	}
+
+	public static FastPool GetPool(GameObject prefab, bool createIfNotExists = true)
+	{
+		FastPool pool;
+		if (!pools.TryGetValue(prefab, out pool) && createIfNotExists)
+			pools[prefab] = pool = new FastPool(prefab);
+		return pool;
+	}
+}
+
+public class FastPool
+{
+	GameObject prefab;
+
+	public FastPool(GameObject prefab)
+	{
+		this.prefab = prefab;
+	}
+
+	public GameObject FastInstantiate(Transform parent = null)
+	{
+		GameObject go = UnityEngine.Object.Instantiate(prefab, parent);
+		go.SetActive(true);
+		return go;
+	}
+
+	public GameObject FastInstantiate(Vector3 position, Quaternion rotation, Transform parent = null)
+	{
+		GameObject go = UnityEngine.Object.Instantiate(prefab, position, rotation, parent);
+		go.SetActive(true);
+		return go;
+	}
+}
+
+namespace Thinksquirrel.CShake
+{
+	public class CameraShake : MonoBehaviour
+	{
+		public enum ShakeType { CameraMatrix, LocalPosition }
+
+		public void Shake(ShakeType shakeType, int numberOfShakes, Vector3 shakeAmount, Vector3 rotationAmount, float distance, float speed, float decay, float uiShakeModifier, bool multiplyByTimeScale)
+		{
+		}
+	}
+}
+
+[AttributeUsage(AttributeTargets.Field)]
+public class DoNotSerializeAttribute : Attribute
+{
+}

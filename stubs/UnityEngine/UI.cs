@@ -1,0 +1,61 @@
+// Stand-in for Unity UI (UnityEngine.UI) components: plain state, nothing is drawn; buttons are pressed by the host through SendMessage.
+namespace UnityEngine.EventSystems
+{
+	public abstract class UIBehaviour : MonoBehaviour { }
+}
+
+namespace UnityEngine.UI
+{
+	using UnityEngine.EventSystems;
+
+	public abstract class Graphic : UIBehaviour
+	{
+		public virtual Color color { get; set; } = Color.white;
+	}
+
+	public abstract class MaskableGraphic : Graphic { }
+
+	public class Image : MaskableGraphic
+	{
+		public Sprite sprite { get; set; }
+	}
+
+	public class Text : MaskableGraphic
+	{
+		public virtual string text { get; set; } = "";
+		public Font font { get; set; }
+		public int fontSize { get; set; } = 14;
+	}
+
+	public class Selectable : UIBehaviour
+	{
+		public bool interactable { get; set; } = true;
+	}
+
+	public class Button : Selectable { }
+
+	public class Toggle : Selectable
+	{
+		public bool isOn { get; set; }
+	}
+
+	public class Slider : Selectable
+	{
+		public float value { get; set; }
+	}
+
+	public class ScrollRect : UIBehaviour
+	{
+		public bool inertia { get; set; } = true;
+		public RectTransform content { get; set; }
+	}
+
+	public abstract class LayoutGroup : UIBehaviour
+	{
+		public RectOffset padding { get; set; } = new RectOffset();
+	}
+
+	public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup { }
+
+	public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+}
