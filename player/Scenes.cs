@@ -112,16 +112,19 @@ public static partial class Scenes
         home.cutsound = Clip("cutsound");
 
         Transform page = Page(ui, "Home");
-        Add<NamePlay>("NamePlay", page).play = Label("PlayText", page);
-        home.versionNumber = Label("VersionNumber", page);
-        home.SoundCrossImg = Add<Image>("SoundCross", page).gameObject;
-        home.MusicCrossImg = Add<Image>("MusicCross", page).gameObject;
-
-        page = Page(ui, "Settings");
         var names = Add<NameButton3>("NameButton3", ui.transform);
         names.BtnName = new Text[5];
+        Add<NamePlay>("NamePlay", page).play = Label("PlayText", page);
         names.BtnName[3] = Label("SettingsText", page);
+        home.versionNumber = Label("VersionNumber", page);
+        home.GameServiceIcon = Add<Image>("GameServiceIcon", page);
+        home.GameServicesConnect = Label("GameServicesText", page);
+        home.GameServicesImages = new[] { new Sprite { name = "SignedIn" }, new Sprite { name = "SignedOut" } };
+
+        page = Page(ui, "Settings");
         names.BtnName[4] = Label("PrivacyText", page);
+        home.SoundCrossImg = Add<Image>("SoundCross", page).gameObject;
+        home.MusicCrossImg = Add<Image>("MusicCross", page).gameObject;
         home.verticalLayout = Add<VerticalLayoutGroup>("Buttons", page);
         home.facebookBTN = Go("FacebookButton", page);
         home.restoreBTN = Go("RestoreButton", page);
@@ -135,18 +138,19 @@ public static partial class Scenes
         home.alertText = Label("AlertText", page);
 
         page = Page(ui, "GameService");
-        home.GameServiceIcon = Add<Image>("GameServiceIcon", page);
-        home.GameServicesConnect = Label("GameServicesText", page);
-        home.GameServicesImages = new[] { new Sprite { name = "SignedIn" }, new Sprite { name = "SignedOut" } };
         home.GameServiceBtn = new[] { Add<Button>("AchievementsButton", page), Add<Button>("LeaderboardsButton", page) };
         home.TestButtons = new GameObject[0];
 
         home.LeftSpawn = Go("LeftSpawn").transform;
         home.LeftSpawn.position = new Vector3(-30, 0, 0);
+        home.LeftSpawn.rotation = Quaternion.Euler(0, 90, 0);
         home.RightSpawn = Go("RightSpawn").transform;
         home.RightSpawn.position = new Vector3(30, 0, 0);
-        home.RightSpawn.rotation = Quaternion.Euler(0, 180, 0);
+        home.RightSpawn.rotation = Quaternion.Euler(0, -90, 0);
         home.BouncingBB = Host.Prefab(Go("BouncingBB"));
         home.BouncingBB.AddComponent<BouncingBB>();
+        var cage = home.BouncingBB.AddComponent<BouncingBBCage>();
+        cage.moveForward = true;
+        cage.BB = home.BouncingBB;
     }
 }

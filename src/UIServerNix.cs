@@ -17,7 +17,10 @@ public class UIServerNix : MonoBehaviour {
 
 	public void ShowPage(string page) {
 		foreach (string o in over.ToArray()) HidePageOver(o);
-		if (!string.IsNullOrEmpty(_currentPage) && _currentPage != page) Hide(_currentPage);
+		if (!string.IsNullOrEmpty(_currentPage) && _currentPage != page) {
+			Hide(_currentPage);
+			goBackToPage = _currentPage;
+		}
 		Show(page);
 		_currentPage = page;
 	}

@@ -436,7 +436,7 @@ namespace UnityEngine
         public static void Run(float seconds)
         {
             float end = Time.unscaledTime + seconds - FrameTime / 2;
-            do Engine.Frame(); while (Time.unscaledTime < end || Engine.input.Count > 0);
+            do Engine.Frame(); while ((Time.unscaledTime < end || Engine.input.Count > 0) && !QuitRequested);
         }
         /// Ends the running game as if the program stopped: every object goes, PlayerPrefs are read again from the file.
         public static void Reset()
@@ -770,6 +770,7 @@ namespace UnityEngine
             finally { loading = false; }
             foreach (var g in objects.ToArray())
                 if (g.transform.parent == null && !g.IsAsset) Wake(g);
+            SceneManagement.SceneManager.Loaded(scene);
         }
     }
 }
@@ -781,8 +782,12 @@ namespace UnityEngine.SceneManagement
         public string name { get; internal set; }
     }
 
+    public enum LoadSceneMode { Single, Additive }
+
     public static class SceneManager
     {
+        public static event Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
+        internal static void Loaded(string scene) => sceneLoaded?.Invoke(new Scene { name = scene }, LoadSceneMode.Single);
         public static Scene GetActiveScene() => new Scene { name = Engine.active };
         public static void LoadScene(string sceneName) => Engine.pending = sceneName;
         public static AsyncOperation LoadSceneAsync(string sceneName)
@@ -791,4 +796,9 @@ namespace UnityEngine.SceneManagement
             return Engine.pendingOp = new AsyncOperation();
         }
     }
+}
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 }
