@@ -12,6 +12,7 @@ public static partial class Scenes
     {
         Host.Register("SceneMenu", Menu);
         Host.Register("Loading", () => Go("Loading").AddComponent<LoadingScript>());
+        Host.Register("LevelSelector 1", LevelSelector);
     }
 
     static readonly Font font = new Font { name = "DefaultFont" };
@@ -95,6 +96,7 @@ public static partial class Scenes
         Add<CollectionEventManager>("CollectionEventManager", root);
         Add<CloudDatas>("CloudDatas", root);
         Add<FontPicker>("FontPicker", root).defaultFont = font;
+        Add<LevelsManagerPrefab>("LevelsManagerPrefab", root);
     }
 
     /// "SceneMenu", the home (shared/scenes.md 2.1).

@@ -1,7 +1,32 @@
-// The game's own level selector camera (declared; behaviour comes later).
+// The game's own level selector camera: a tap on a level cube plays that level, unless a UI button took the tap.
 using UnityEngine;
 
 public class LevelSelectorCamera2 : MonoBehaviour {
+	public SceneLoader sceneLoader;
+	bool isTapingOnUI;
+
 	public void tapOnUI() {
+		isTapingOnUI = true;
+	}
+
+	void Update() {
+		if (!Input.GetButtonUp("Fire1")) return;
+		GameObject item = Common.GetClickedItem(GetComponent<Camera>());
+		if (isTapingOnUI) {
+			isTapingOnUI = false;
+			return;
+		}
+		LevelSelectorCube cube = item != null ? item.GetComponentInParent<LevelSelectorCube>() : null;
+		if (cube == null) return;
+		if (cube.isLocked) {
+			Debug.Log("Level " + (cube.level + 1) + " is locked");
+		} else if (cube.isLockByVideo) {
+			Debug.Log("Level " + (cube.level + 1) + " is locked by video: no video ad here");
+			FindObjectOfType<LvSelectUIManager>().UIServ.ShowPageOver("NoVieoAvaible");
+		} else {
+			LevelsManagerPrefab.Instance.lvToLoad = cube.level;
+			int tuto = LevelsManagerPrefab.Instance.LevelList[cube.level].nbTuto;
+			sceneLoader.letsLoadScene(tuto != 0 && !BBPlayerPref.Instance.LevelTutoLocker[tuto] ? "SceneTuto" : "SceneGame");
+		}
 	}
 }

@@ -75,7 +75,7 @@ public class LevelSelectorManager : MonoBehaviour
         {
             if (BBPlayerPref.Instance.starPerLevel[index] == 0)
             {
-                StartLv = index;
+                StartLv = index + 1;
                 break;
             }
         }
