@@ -10,7 +10,7 @@ using Xunit;
 [Collection("Game")]
 public class LevelTests : GameTest
 {
-    const string UnlockId = "com.renrivan.game.bbr2.unlockalllevels";
+    static string UnlockId => PluginScript.Instance.listInApp[0].identifier;
 
     // Opens the level selector from home, with these levels (0-based) already won.
     static void OpenSelector(params int[] won)
@@ -156,7 +156,7 @@ public class LevelTests : GameTest
         Program.Command("tap Level002(Clone)");
         Host.Run(1);
         Assert.Equal(BBPlayerPref.enumSceneToLoad.game, BBPlayerPref.Instance.sceneNeedToLoad);
-        Assert.Contains("Error: Scene 'SceneGame' couldn't be loaded: it is not in this build", Log);
+        Assert.Equal(("SceneGame", 1), (Host.ActiveScene, LevelsManagerPrefab.Instance.lvToLoad));
     }
 
     [Fact]

@@ -441,8 +441,12 @@ namespace UnityEngine
         /// Ends the running game as if the program stopped: every object goes, PlayerPrefs are read again from the file.
         public static void Reset()
         {
-            foreach (var g in Engine.objects.ToArray()) if (g.transform.parent == null) Engine.DestroyNow(g);
-            Engine.objects.Clear(); Engine.routines.Clear(); Engine.destroyQueue.Clear(); Engine.input.Clear();
+            while (Engine.objects.Count > 0)
+            {
+                GameObject g = Engine.objects[0].transform.root.gameObject;
+                if (g.destroyed) Engine.objects.RemoveAt(0); else Engine.DestroyNow(g);
+            }
+            Engine.routines.Clear(); Engine.destroyQueue.Clear(); Engine.input.Clear();
             Engine.pending = null; Engine.active = null;
             Time.time = Time.unscaledTime = Time.realtimeSinceStartup = 0; Time.timeScale = 1; Time.frameCount = 0;
             QuitRequested = false;
