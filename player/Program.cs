@@ -54,7 +54,9 @@ public static class Program
         }
     }
 
-    static object Arg(string s) => int.TryParse(s, out int i) ? i : bool.TryParse(s, out bool b) ? b : float.TryParse(s, out float f) ? f : (object)s;
+    // A number, a bool, the UI control (a Toggle...) of the active object of that name, or the text.
+    static object Arg(string s) => int.TryParse(s, out int i) ? i : bool.TryParse(s, out bool b) ? b : float.TryParse(s, out float f) ? f
+        : (object)GameObject.Find(s)?.GetComponent<Selectable>() ?? s;
 
     /// The active scene, the UI pages shown, the texts shown, coins and stars.
     public static string Show()

@@ -13,6 +13,7 @@ public static partial class Scenes
         Host.Register("SceneMenu", Menu);
         Host.Register("Loading", () => Go("Loading").AddComponent<LoadingScript>());
         Host.Register("LevelSelector 1", LevelSelector);
+        Host.Register("SceneGame", Game);
     }
 
     static readonly Font font = new Font { name = "DefaultFont" };

@@ -1,4 +1,4 @@
-// The game's own level item (declared; behaviour comes later).
+// The game's own level item (a bomb barrel...): shots and the ice know it by this marker.
 using UnityEngine;
 
 public class BBObject : MonoBehaviour {

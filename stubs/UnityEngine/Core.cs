@@ -749,7 +749,7 @@ namespace UnityEngine
             }
         }
 
-        internal static Action PhysicsStep;
+        internal static Action PhysicsStep = Simulation.Step;
 
         static void Each(string message)
         {

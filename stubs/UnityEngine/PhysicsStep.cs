@@ -1,0 +1,153 @@
+// Stand-in for Unity's physics engine, plain (no solver): each fixed step moves the bodies by velocity, gravity and
+// ConstantForce, stops them against colliders without a moving body, and sends OnCollisionEnter / OnTriggerEnter the
+// first step two colliders touch (two moving bodies then share their speed along the line between them). Once a
+// frame it also sends OnMouseDown / OnMouseDrag to the collider under a tap, and OnGUI.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	static class Simulation
+	{
+		const float Skin = 0.001f;
+		static readonly Vector3[] axes = { Vector3.right, Vector3.up, Vector3.forward };
+		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		static int frame = -1;
+		static GameObject pressed;
+
+		static bool Moves(Rigidbody r) { return r != null && !r.isKinematic; }
+
+		internal static void Step()
+		{
+			if (frame != Time.frameCount) { frame = Time.frameCount; Frame(); }
+			float dt = Time.fixedDeltaTime;
+			Collider[] all = Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToArray();
+			Collider[] walls = all.Where(c => !c.isTrigger && !Moves(c.attachedRigidbody)).ToArray();
+			Bounds[] wb = walls.Select(c => c.bounds).ToArray();
+			var before = new Dictionary<Rigidbody, Vector3>();
+			foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>().Where(Moves))
+			{
+				Vector3 v = rb.velocity;
+				if (rb.useGravity) v += Physics.gravity * dt;
+				ConstantForce cf = rb.GetComponent<ConstantForce>();
+				if (cf != null && cf.enabled) v += (cf.force + rb.transform.TransformDirection(cf.relativeForce)) / rb.mass * dt;
+				RigidbodyConstraints k = rb.constraints;
+				v *= Mathf.Clamp01(1f - rb.drag * dt);
+				v = new Vector3((k & RigidbodyConstraints.FreezePositionX) != 0 ? 0 : v.x, (k & RigidbodyConstraints.FreezePositionY) != 0 ? 0 : v.y, (k & RigidbodyConstraints.FreezePositionZ) != 0 ? 0 : v.z);
+				before[rb] = v;
+				Collider[] own = all.Where(c => !c.isTrigger && c.attachedRigidbody == rb).ToArray();
+				foreach (Vector3 e in axes)
+				{
+					float d = Vector3.Dot(v, e) * dt, move = d;
+					if (d == 0) continue;
+					foreach (Collider c in own)
+					{
+						Bounds a = c.bounds;
+						for (int i = 0; i < walls.Length; i++)
+						{
+							if (!Across(a, wb[i], e)) continue;
+							float gap = d > 0 ? Vector3.Dot(wb[i].min - a.max, e) : Vector3.Dot(wb[i].max - a.min, e);
+							if (d > 0 ? gap > -Skin && gap < move : gap < Skin && gap > move) move = d > 0 ? Mathf.Max(gap, 0) : Mathf.Min(gap, 0);
+						}
+					}
+					rb.transform.position += e * move;
+					if (move != d) v -= e * Vector3.Dot(v, e);
+				}
+				rb.velocity = v;
+			}
+			Contacts(all, before);
+		}
+
+		// Whether a and b overlap (by more than the skin) across the two axes other than e.
+		static bool Across(Bounds a, Bounds b, Vector3 e)
+		{
+			foreach (Vector3 f in axes)
+				if (f != e && (Vector3.Dot(a.min - b.max, f) > -Skin || Vector3.Dot(b.min - a.max, f) > -Skin)) return false;
+			return true;
+		}
+
+		static bool Touch(Bounds a, Bounds b)
+		{
+			foreach (Vector3 f in axes)
+				if (Vector3.Dot(a.min - b.max, f) > Skin || Vector3.Dot(b.min - a.max, f) > Skin) return false;
+			return true;
+		}
+
+		static void Contacts(Collider[] all, Dictionary<Rigidbody, Vector3> before)
+		{
+			var now = new HashSet<(Collider, Collider)>();
+			Bounds[] bs = all.Select(c => c.bounds).ToArray();
+			for (int i = 0; i < all.Length; i++)
+				for (int j = i + 1; j < all.Length; j++)
+				{
+					Collider a = all[i], b = all[j];
+					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					if (ra == rb || !a || !b || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy || !Touch(bs[i], bs[j])) continue;
+					now.Add((a, b));
+					if (touching.Contains((a, b))) continue;
+					if (a.isTrigger || b.isTrigger)
+					{
+						Send(a, "OnTriggerEnter", b);
+						Send(b, "OnTriggerEnter", a);
+					}
+					else if (Moves(ra) || Moves(rb))
+					{
+						Vector3 va = Speed(ra, before), vb = Speed(rb, before);
+						Send(a, "OnCollisionEnter", Hit(a, b, bs[i], bs[j], va - vb));
+						Send(b, "OnCollisionEnter", Hit(b, a, bs[j], bs[i], vb - va));
+						if (Moves(ra) && Moves(rb)) Push(ra, rb, (bs[j].center - bs[i].center).normalized);
+					}
+				}
+			touching = now;
+		}
+
+		static Vector3 Speed(Rigidbody r, Dictionary<Rigidbody, Vector3> before)
+		{
+			Vector3 v;
+			return r == null ? Vector3.zero : before.TryGetValue(r, out v) ? v : r.velocity;
+		}
+
+		static Collision Hit(Collider self, Collider other, Bounds mine, Bounds its, Vector3 relative)
+		{
+			Vector3 p = its.ClosestPoint(mine.center);
+			return new Collision(relative, new[] { new ContactPoint(p, (mine.center - p).normalized, self, other) }, other.attachedRigidbody, other);
+		}
+
+		// Perfectly inelastic along n (from a to b): both leave with the same speed along n.
+		static void Push(Rigidbody a, Rigidbody b, Vector3 n)
+		{
+			float vn = Vector3.Dot(a.velocity - b.velocity, n);
+			if (vn <= 0) return;
+			Vector3 j = n * (vn / (1 / a.mass + 1 / b.mass));
+			a.AddForce(-j, ForceMode.Impulse);
+			b.AddForce(j, ForceMode.Impulse);
+		}
+
+		// To the collider's object, and to its body's object when that is another (as Unity does).
+		static void Send(Collider c, string message, object arg)
+		{
+			Rigidbody r = c.attachedRigidbody;
+			Send(c.gameObject, message, arg);
+			if (r != null && r.gameObject != c.gameObject) Send(r.gameObject, message, arg);
+		}
+
+		static void Send(GameObject g, string message, object arg)
+		{
+			foreach (MonoBehaviour m in g.GetComponents<MonoBehaviour>()) Engine.Call(m, message, arg);
+		}
+
+		static void Frame()
+		{
+			Camera cam = Camera.main;
+			RaycastHit hit;
+			if (Input.GetMouseButtonDown(0))
+			{
+				pressed = cam != null && Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit) ? hit.collider.gameObject : null;
+				if (pressed) Send(pressed, "OnMouseDown", null);
+			}
+			if (Input.GetMouseButton(0) && pressed) Send(pressed, "OnMouseDrag", null);
+			foreach (MonoBehaviour m in Engine.Behaviours())
+				if (m.isActiveAndEnabled) Engine.Call(m, "OnGUI");
+		}
+	}
+}

@@ -1,0 +1,314 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Playing a level ("SceneGame"): firing, monsters and cages, winning and losing, its pages; as a user goes.
+[Collection("Game")]
+public class GameTests : GameTest
+{
+    // Plays level n (1-based) from home through the level selector, the levels before it (and the first) won; skips the intro.
+    static void Play(int n, bool skip = true)
+    {
+        for (int l = 0; l < System.Math.Max(n - 1, 1); l++) PlayerPrefs.SetInt("starPerLevel" + l, 1);
+        PlayerPrefs.SetInt("LevelTutoLocker4", 1);
+        Host.LoadFirst("SceneMenu");
+        Host.Run(1);
+        Cmd("press HomeManager launchPlay", 1);
+        Cmd("tap Level" + n.ToString("D3") + "(Clone)", 1);
+        Assert.Equal(("SceneGame", n - 1), (Host.ActiveScene, LevelsManagerPrefab.Instance.lvToLoad));
+        if (skip) Cmd("key Escape", 0.5f);
+    }
+
+    static void Cmd(string line, float wait = 0)
+    {
+        Program.Command(line);
+        Host.Run(wait);
+    }
+
+    // Wins level 1 (two cages) by knocking its monster off the world.
+    static void Win1()
+    {
+        Play(1);
+        Cmd("tap CubeMonster", 15);
+        Assert.Equal("WinPanel", Page);
+    }
+
+    static GameObject Find(string name) => GameObject.Find(name);
+    static string Page => GameManager.Instance.UIServ._currentPage;
+    static bool Shown(string page) => GameManager.Instance.UIServ.GetComponentsInChildren<CPanelNix>().Any(p => p.name == page);
+    static Transform[] MonsterIcons => GameManager.Instance.MonsterPanel.Cast<Transform>().ToArray();
+    static string[] Icons => MonsterIcons.Select(i => i.GetComponentInChildren<Text>(true).text).ToArray();
+    static bool Playing(string clip) => SoundEventManager.I.Playing().Contains(clip);
+    static int Shots => Object.FindObjectsOfType<BBScriptFire>().Length;
+
+    [Fact]
+    public void LevelStartsWithItsLabelMonsterIconsAndTheIntroThatEscapeSkips()
+    {
+        Play(3, false);
+        Assert.Equal(("SkipIntro", "Level : 3"), (Page, GameManager.Instance.LvDisplay.text));
+        Assert.Equal(new[] { "x1", "x1", "x1" }, Icons);
+        Assert.Equal(new[] { "Cube", "Triangle", "Baril" }, MonsterIcons.Select(i => i.GetComponentInChildren<Image>(true).sprite.name));
+        Cmd("key Escape", 0.5f);
+        Assert.Equal("GameUI", Page);
+        Assert.Equal(new Vector3(0, 7, -12), Camera.main.transform.position);
+    }
+
+    [Fact]
+    public void IntroEndsByItselfOrByItsPageWhichATapPresses()
+    {
+        Play(1, false);
+        Cmd("press GameManager SkipIntro", 0.5f);
+        Assert.Equal("GameUI", Page);
+        Play(1, false);
+        Cmd("tap 600 300", 0.5f);
+        Assert.Equal(("GameUI", 0), (Page, Shots));
+        Play(1, false);
+        Host.Run(4);
+        Assert.Equal(("GameUI", 1f), (Page, Camera.main.GetComponent<MainGameCamera>().UpdateState));
+    }
+
+    [Fact]
+    public void TapFiresABubbleThatHitsAndFrightensTheMonster()
+    {
+        Play(1);
+        Transform brow = Find("CubeMonster/Body/BBEyeLeft/BBSourcil").transform;
+        Cmd("tap CubeMonster", 0.7f);
+        Assert.True(Playing("punch"));
+        Assert.Equal(180 + 61, brow.localEulerAngles.z, 2);
+        Assert.True(Find("BBFire(Clone)/BBBody").GetComponent<Rigidbody>().useGravity);
+    }
+
+    [Fact]
+    public void FirstShotLetsTheLevelMove()
+    {
+        Play(1);
+        var body = Find("CubeMonster/Body").GetComponent<Rigidbody>();
+        Assert.True(body.isKinematic && body.GetComponent<Collider>().isTrigger);
+        Cmd("tap 100 700", 1);
+        Assert.False(body.isKinematic || body.GetComponent<Collider>().isTrigger);
+        Assert.Equal(1f, body.transform.position.y, 2);
+        Assert.True(Find("CageWood/BubbleBlastInCage/BBBodyInCage").GetComponent<Collider>().isTrigger);
+    }
+
+    [Fact]
+    public void NoShotOnATapTakenByTheUIWhilePausedOrOnceTheLevelEnds()
+    {
+        Play(1);
+        Cmd("press GameManager tapOnUI");
+        Cmd("tap 100 700", 0.1f);
+        Cmd("press GameManager callAPanel Pause", 0.5f);
+        Cmd("tap 100 700", 0.1f);
+        Assert.Equal(0, Shots);
+        Cmd("key Escape", 0.5f);
+        Cmd("tap 100 700", 0.1f);
+        Assert.Equal(1, Shots);
+        Camera.main.GetComponent<MainGameCamera>().UpdateState = 3;
+        Cmd("tap 100 700", 0.1f);
+        Assert.Equal(1, Shots);
+    }
+
+    [Fact]
+    public void ChosenBubbleTypeIsFiredOnce()
+    {
+        Play(1);
+        Camera.main.GetComponent<MainGameCamera>().setTypeOfBB(MainGameCamera.TypeOfBBFire.ice);
+        Cmd("tap 100 700", 0.1f);
+        Cmd("tap 100 700", 0.1f);
+        Assert.Equal((1, 1), (Object.FindObjectsOfType<SceneBBIce>().Length, Shots));
+    }
+
+    [Fact]
+    public void HardHitBreaksABreakableMonster()
+    {
+        Play(10);
+        Cmd("tap RectangleMonster", 0.7f);
+        Assert.True(Playing("glassbreak") && Playing("bottlebreak"));
+        Assert.True(Find("RectangleBroken(Clone)"));
+        Host.Run(1);
+        Assert.Equal(new[] { "x0" }, Icons);
+        Host.Run(1);
+        Assert.False(Find("RectangleMonster"));
+    }
+
+    [Fact]
+    public void BombExplodesAndThrowsWhatIsAroundIt()
+    {
+        Play(4);
+        Cmd("tap BombBarrel", 0.6f);
+        Assert.False(Find("BombBarrel"));
+        Assert.True(Playing("explosion"));
+        Assert.Equal(1, BBAchievments.Instance.explosion.val);
+        Assert.True(Find("BarilMonster/Body").GetComponent<Rigidbody>().velocity.y > 2);
+        Host.Run(15);
+        Assert.Equal("WinPanel", Page);
+    }
+
+    [Fact]
+    public void MonsterFallingOffTheWorldIsKilled()
+    {
+        Play(1);
+        Cmd("tap CubeMonster", 4);
+        Assert.Equal(new[] { "x1" }, Icons);
+        Assert.True(Find("CubeMonster/Body").transform.position.y < -10);
+        Host.Run(6);
+        Assert.Equal(new[] { "x0" }, Icons);
+        Assert.True(MonsterIcons[0].Find("Image/Cross").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void LevelIsLostWhenNoCageIsLeft()
+    {
+        Play(3);
+        Cmd("tap CageWood", 10);
+        Assert.True(GameManager.Instance.CageIconList[0].activeSelf);
+        Assert.Equal("LosePanel", Page);
+        Assert.True(Playing("musicGameOver"));
+    }
+
+    [Fact]
+    public void WinOpensTheCagesAndShowsAStarPerCageLeftAndCountsTheCoins()
+    {
+        Win1();
+        Assert.True(Shown("Star1") && Shown("Star2") && !Shown("Star3"));
+        Assert.True(Object.FindObjectsOfType<BBGreenInCage>().All(f => f.IamFree && f.transform.parent.name == "World01"));
+        Assert.Equal((200, 2, false), (BBPlayerPref.Instance.Coins.val, BBPlayerPref.Instance.starPerLevel[0], LevelsManagerPrefab.Instance.LevelList[1].isLocked));
+        Host.Run(2);
+        Assert.Equal("+ 200", Find("CoinsReward").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void LastLevelOfAWorldCountsItsAchievement()
+    {
+        Play(20);
+        Cmd("tap BarilMonster", 0.5f);
+        Cmd("tap CubeMonster", 15);
+        Assert.Equal("WinPanel", Page);
+        Assert.Equal((1, 3), (BBAchievments.Instance.world1.val, BBPlayerPref.Instance.starPerLevel[19]));
+        Cmd("press GameManager nextLevel", 1);
+        Assert.Equal("LevelSelector 1", Host.ActiveScene);
+    }
+
+    [Fact]
+    public void PauseStopsTimeAndThePagesGoAsCallReturnSays()
+    {
+        Play(1);
+        Cmd("key Escape", 0.5f);
+        Assert.Equal(("Pause", 0f), (Page, Time.timeScale));
+        Cmd("key Escape", 0.5f);
+        Assert.Equal(("GameUI", 1f), (Page, Time.timeScale));
+        Cmd("pause", 0.5f);
+        Cmd("resume", 0.5f);
+        Assert.Equal(("Pause", 0f), (Page, Time.timeScale));
+        Cmd("press GameManager callReturn", 0.5f);
+        Cmd("press GameManager showConfirmRetry", 0.5f);
+        Assert.Equal(("ConfirmRetry", 0f), (Page, Time.timeScale));
+        Cmd("key Escape", 0.5f);
+        Cmd("press GameManager showConfirmRetry", 0.5f);
+        Cmd("tap CubeMonster", 0.5f);
+        Cmd("press GameManager retryLevel", 1);
+        Assert.Equal(("SceneGame", 0, "SkipIntro", 1f, 0), (Host.ActiveScene, LevelsManagerPrefab.Instance.lvToLoad, Page, Time.timeScale, Shots));
+        Cmd("key Escape", 0.5f);
+        Cmd("key Escape", 0.5f);
+        Cmd("press SceneLoader letsLoadScene LevelSelector 1", 1);
+        Assert.Equal("LevelSelector 1", Host.ActiveScene);
+    }
+
+    [Fact]
+    public void AfterAWinRetryNextLevelAndTheLastLevelRoute()
+    {
+        Win1();
+        Cmd("press GameManager retryLevelAfterWin", 1);
+        Assert.Equal(("SceneGame", 0), (Host.ActiveScene, LevelsManagerPrefab.Instance.lvToLoad));
+        Play(3);
+        Cmd("tap TriangleMonster", 0.3f);
+        Cmd("tap BarilMonster", 0.3f);
+        Cmd("tap CubeMonster", 15);
+        Cmd("key Escape", 1);
+        Assert.Equal(("SceneGame", 3), (Host.ActiveScene, LevelsManagerPrefab.Instance.lvToLoad));
+        LevelsManagerPrefab.Instance.lvToLoad = 21;
+        Cmd("press GameManager nextLevel", 1);
+        Assert.Equal("LevelSelector 1", Host.ActiveScene);
+    }
+
+    [Fact]
+    public void LoseThenEscapeRetries()
+    {
+        Play(3);
+        Cmd("tap CageWood", 10);
+        Cmd("key Escape", 1);
+        Assert.Equal(("SceneGame", "SkipIntro", false), (Host.ActiveScene, Page, Playing("musicGameOver")));
+    }
+
+    [Fact]
+    public void RatingIsAskedAfterTenWinsYesNoOrNeverAgain()
+    {
+        PlayerPrefs.SetInt("Ask4RateCpt", 10);
+        Win1();
+        Assert.True(Shown("Ask4Rate"));
+        Cmd("press GameManager Ask4RateYes Toggle", 1);
+        Assert.Contains("PluginUtils: Ask4RateYes, rating page requested", Log);
+        Assert.False(Shown("Ask4Rate") || PluginUtils.shared.ask4Rate_never.val);
+        PlayerPrefs.SetInt("Ask4RateCpt", 10);
+        Win1();
+        Find("Toggle").GetComponent<Toggle>().isOn = true;
+        Cmd("key Escape", 1);
+        Assert.Contains("PluginUtils: Ask4RateNo", Log);
+        Assert.True(PluginUtils.shared.ask4Rate_never.val);
+        Win1();
+        Assert.False(Shown("Ask4Rate"));
+    }
+
+    [Fact]
+    public void SecondRunFindsTheCoinsStarsAndUnlockedLevels()
+    {
+        Win1();
+        Host.Reset();
+        Host.LoadFirst("SceneMenu");
+        Host.Run(1);
+        Assert.Contains("coins: 200, stars: 2", Program.Show());
+        Cmd("press HomeManager launchPlay", 1);
+        Cmd("tap Level002(Clone)", 1);
+        Assert.Equal(1, LevelsManagerPrefab.Instance.lvToLoad);
+    }
+
+    [Fact]
+    public void DecorCountsItsAchievementWhenHit()
+    {
+        Play(1);
+        Cmd("tap House", 1);
+        Assert.Equal(1, BBAchievments.Instance.house.val);
+        Assert.True(Playing("punch"));
+    }
+
+    [Fact]
+    public void TrainWorldPushesTheLevelAgainstTheLocoAndTheRaftWorldFloats()
+    {
+        Play(11);
+        Cmd("tap 100 700", 10);
+        Assert.InRange(Find("World03/WoodLog").transform.position.y, -8, 0);
+        PlayerPrefs.SetInt("allLevelsUnlock", 1);
+        Play(21);
+        Cmd("tap 100 700", 3);
+        Assert.Equal(-9, Find("CageWood").transform.position.x, 2);
+    }
+
+    [Fact]
+    public void LevelSelectorWaterSplashesWhatFallsIn()
+    {
+        PlayerPrefs.SetInt("starPerLevel0", 1);
+        Host.LoadFirst("SceneMenu");
+        Host.Run(1);
+        Cmd("press HomeManager launchPlay", 1);
+        var water = new GameObject("Water").AddComponent<LevelSelectorSplash>();
+        water.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        water.splash = Host.Prefab(new GameObject("Splash"));
+        water.plouf = Scenes.Clip("plouf");
+        var drop = new GameObject("Drop");
+        drop.AddComponent<SphereCollider>();
+        drop.AddComponent<Rigidbody>();
+        drop.transform.position = new Vector3(0, 3, 0);
+        Host.Run(1);
+        Assert.True(Find("ScrollView/Content/Splash(Clone)") && Playing("plouf"));
+    }
+}
