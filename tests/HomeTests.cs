@@ -93,8 +93,7 @@ public class HomeTests : GameTest
         Menu();
         Press("launchPlay");
         Assert.Equal(ToLoad.cinematic1, BBPlayerPref.Instance.sceneNeedToLoad);
-        Assert.Contains("Error: Scene 'SceneCutsceneScaffold' couldn't be loaded: it is not in this build", Log);
-        Assert.Equal("Loading", Host.ActiveScene);
+        Assert.Contains("Scene loaded: SceneCutsceneScaffold", Log);
         Restart();
         BBPlayerPref.Instance.starPerLevel[0] = 3;
         Log.Clear();

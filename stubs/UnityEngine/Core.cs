@@ -731,6 +731,7 @@ namespace UnityEngine
             Each("Update");
             foreach (var c in routines.ToArray())
                 if (!c.done && !c.owner.destroyed && Ready(c)) Advance(c);
+            Animator.Tick();
             Each("LateUpdate");
 
             Input.down.Clear();

@@ -1,5 +1,8 @@
-// Stand-in for Unity's assets (Material, Mesh, Sprite...) and rendering components (renderers, ParticleSystem, Animator, Camera): plain state, nothing is drawn.
+// Stand-in for Unity's assets (Material, Mesh, Sprite...) and rendering components (renderers, ParticleSystem, Animator with its clip's events, Camera): plain state, nothing is drawn.
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -38,7 +41,65 @@ namespace UnityEngine
 		public void Stop() { isPlaying = false; }
 	}
 
-	public class Animator : Behaviour { }
+	public sealed class AnimationEvent
+	{
+		public float time { get; set; }
+		public string functionName { get; set; } = "";
+		public string stringParameter { get; set; } = "";
+		public int intParameter { get; set; }
+		public float floatParameter { get; set; }
+		public Object objectReferenceParameter { get; set; }
+	}
+
+	public sealed class AnimationClip : Object
+	{
+		readonly List<AnimationEvent> list = new List<AnimationEvent>();
+		public AnimationEvent[] events => list.ToArray();
+		public float length => list.Count == 0 ? 0f : list.Max(e => e.time);
+		public void AddEvent(AnimationEvent evt) { list.Add(evt); list.Sort((a, b) => a.time.CompareTo(b.time)); }
+	}
+
+	// Plays its clip once (scaled time) and sends each event whose time has passed to the scripts of its object.
+	public class Animator : Behaviour
+	{
+		public AnimationClip clip; // stands for the clip the editor sets (the state of its controller)
+		float time = -1f;
+
+		internal static void Tick()
+		{
+			foreach (Animator a in FindObjectsOfType<Animator>())
+			{
+				if (!a || !a.enabled || a.clip == null) continue;
+				float from = a.time, to = a.time = from < 0 ? 0f : from + Time.deltaTime;
+				foreach (AnimationEvent e in a.clip.events)
+					if (e.time > from && e.time <= to && a && a.isActiveAndEnabled) a.Send(e);
+			}
+		}
+
+		void Send(AnimationEvent e)
+		{
+			bool found = false;
+			foreach (MonoBehaviour b in gameObject.GetComponents<MonoBehaviour>())
+			{
+				MethodInfo m = b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+					.Where(x => x.Name == e.functionName && x.GetParameters().Skip(1).All(p => p.IsOptional))
+					.OrderBy(x => x.GetParameters().Length == 0 ? 1 : Arg(x.GetParameters()[0], e) == null ? 2 : 0).FirstOrDefault();
+				if (m == null || b.destroyed) continue;
+				found = true;
+				try { m.Invoke(b, m.GetParameters().Select((p, i) => i == 0 ? Arg(p, e) ?? (p.IsOptional ? p.DefaultValue : null) : p.DefaultValue).ToArray()); }
+				catch (TargetInvocationException x) { Debug.LogError(x.InnerException.GetType().Name + " in " + b.GetType().Name + "." + m.Name + ": " + x.InnerException.Message); }
+			}
+			if (!found) Debug.LogError("'" + name + "' AnimationEvent '" + e.functionName + "' has no receiver!");
+		}
+
+		// The event's parameter of the type the method takes (none for other types).
+		static object Arg(ParameterInfo p, AnimationEvent e)
+		{
+			Type t = p.ParameterType;
+			return t == typeof(int) ? e.intParameter : t == typeof(float) ? e.floatParameter : t == typeof(string) ? e.stringParameter
+				: t == typeof(AnimationEvent) ? e : typeof(Object).IsAssignableFrom(t) ? e.objectReferenceParameter : (object)null;
+		}
+	}
 
 	public class Camera : Behaviour
 	{
