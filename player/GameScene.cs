@@ -27,15 +27,16 @@ public static partial class Scenes
         fire.choc = Clip("choc");
         fire.cagechoc = Clip("cagechoc");
         var ice = Ball("BBFireIce", null, 10, true).AddComponent<SceneBBIce>();
-        ice.explodeFX = fx;
+        ice.explodeFX = IceBurst();
         ice.icetransfo = Clip("icetransfo");
         var glass = Ball("BBFireGlass", null, 10, true).AddComponent<SceneBBGlass>();
-        glass.explodeFX = fx;
+        glass.explodeFX = Fx("GlassExplosion");
         glass.glasstransfo = Clip("glasstransfo");
         mgc.bbFire = new[] { shot, Host.Prefab(ice.gameObject), Host.Prefab(glass.gameObject) };
         Add<SceneLoader>("SceneLoader");
         Add<SceneBuildingManagerPrefab>("SceneBuildingManagerPrefab");
         GameUI();
+        Spells();
 
         var w2 = World("World02", "Loco", new Vector3(-11, 2, 8), new Vector3(2, 4, 20));
         w2.AddComponent<BBWorld_TrainWorld>();
@@ -49,9 +50,10 @@ public static partial class Scenes
         var bomb = Box("BombBarrel", null, Vector3.zero, new Vector3(1.6f, 2, 1.6f), 9);
         bomb.tag = "BBObj";
         bomb.layer = 13;
-        bomb.AddComponent<BBObject>();
+        bomb.AddComponent<BBObject>().IceableObj = true;
         var bb = bomb.AddComponent<BBBomb>();
-        bb.explosion = bb.iceExplosion = fx;
+        bb.explosion = fx;
+        bb.iceExplosion = ice.explodeFX;
         bb.explosionSound = Clip("explosion");
         bb.radius = 4;
         bb.power = 10000;
@@ -75,7 +77,7 @@ public static partial class Scenes
         gm.SpriteEntity = new[] { null, "Cube", "Rectangle", "Triangle", "Baril" }.Select(n => n == null ? null : new Sprite { name = n }).ToArray();
         gm.Ask4RateCpt = Pref("Ask4RateCpt");
         gm.bounceMat = new PhysicMaterial { bounciness = 1 };
-        gm.redGlassMat = gm.yellowGlassMat = gm.blueGlassMat = blank;
+        Glass(gm);
 
         var icon = Host.Prefab(Go("MonsterIcon"));
         icon.AddComponent<RectTransform>();
@@ -115,6 +117,7 @@ public static partial class Scenes
         shop.BtnName = new[] { Label("ShopName", sp), Label("BankText", sp), Label("ArtilleryText", sp), Label("BuyText", sp),
             Label("NoText", confirm), Label("YesText", confirm), Label("UnlockLevelsText", Page(ui, "PopupNoVieoAvaible", "NoVieoAvaible")),
             Label("NotEnoughCoinsText", Page(ui, "PopupNeedMoney", "NeedMoney")) };
+        Add<ShopManager>("ShopManager").UIServ = ui;
     }
 
     static GameObject Fx(string name)

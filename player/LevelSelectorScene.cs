@@ -53,6 +53,7 @@ public static partial class Scenes
         var lvUI = Add<LvSelectUIManager>("LvSelectUIManager");
         lvUI.UIServ = ui;
         lvUI.clic = Clip("clic");
+        Add<ShopManager>("ShopManager").UIServ = ui;
         page = Page(ui, "LvSelectUI");
         lvUI.inAppPrice = new[] { Label("UnlockPrice", Add<Button>("BtnUnlockLevels", page).transform) };
         Add<Button>("BtnHome", page);

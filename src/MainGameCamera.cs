@@ -1,5 +1,5 @@
 // The game's own playing camera: the intro (skipped by the SkipIntro page, Escape or a tap), then a tap that is not
-// on the UI fires a bubble of the chosen type from the cannon toward the tapped point; the first shot lets the level move.
+// on the UI fires a bubble of the chosen type from the cannon toward the tapped point; the first shot or spell lets the level move.
 using UnityEngine;
 
 public class MainGameCamera : MonoBehaviour {
@@ -39,10 +39,7 @@ public class MainGameCamera : MonoBehaviour {
 		RaycastHit hit;
 		Ray ray = GetComponent<Camera>().ScreenPointToRay(Input.mousePosition);
 		Vector3 target = Physics.Raycast(ray, out hit) ? hit.point : ray.GetPoint(100f);
-		if (UpdateState == 1f) {
-			UpdateState = 2f;
-			SceneBuildingManagerPrefab.Instance.YouCanMove();
-		}
+		letTheLevelMove();
 		GameObject shot = Instantiate(bbFire[(int)typeOfBB], cannon.position, Quaternion.identity);
 		shot.GetComponentInChildren<Rigidbody>().velocity = (target - cannon.position).normalized * speed;
 		typeOfBB = TypeOfBBFire.normal;
@@ -53,6 +50,13 @@ public class MainGameCamera : MonoBehaviour {
 		transform.position = playPosition;
 		UpdateState = 1f;
 		GameManager.Instance.UIServ.ShowPage(LevelsManagerPrefab.Instance.isTuto ? "TutoPannel" : "GameUI");
+	}
+
+	// The first shot or spell lets the level move.
+	public void letTheLevelMove() {
+		if (UpdateState != 1f) return;
+		UpdateState = 2f;
+		SceneBuildingManagerPrefab.Instance.YouCanMove();
 	}
 
 	public void setTypeOfBB(TypeOfBBFire type) {

@@ -1,4 +1,5 @@
-// The game's own bonus spells of the level (declared; behaviour comes later).
+// The game's own bonus spells of the level (its children): a button of the three spell panels casts one, spending one of
+// its count; the ice and glass bonuses set the type of the next bubble; a bonus with none left opens the shop.
 using UnityEngine;
 
 public class SpellBook : MonoBehaviour {
@@ -8,5 +9,32 @@ public class SpellBook : MonoBehaviour {
 
 	void Awake() {
 		Instance = this;
+	}
+
+	public void cast(int bonus) {
+		ShopManager.enumBonus spell = (ShopManager.enumBonus)bonus;
+		BBPlayerPref pref = BBPlayerPref.Instance;
+		if (pref.bonusCpt[bonus] <= 0) {
+			missedSpell = spell.ToString();
+			GameManager.Instance.shopFromIG = true;
+			GameManager.Instance.showShop();
+			return;
+		}
+		pref.bonusCpt[bonus] = pref.bonusCpt[bonus] - 1;
+		pref.Nb_useBonus.val++;
+		GameManager.Instance.NbBonusUsed++;
+		PluginScript.Instance.track("InGame/Level" + (LevelsManagerPrefab.Instance.lvToLoad + 1).ToString("D4") + "/Bonus/" + spell);
+		GameManager.Instance.closeSpellPanel();
+		Camera.main.GetComponent<MainGameCamera>().letTheLevelMove();
+		switch (spell) {
+			case ShopManager.enumBonus.meteorstorm: GetComponentInChildren<SceneMeteorstorm>().GreatMeteor(); break;
+			case ShopManager.enumBonus.blueMeteorstorm: GetComponentInChildren<SceneBlueMeteorstorm>().GreatMeteor(); break;
+			case ShopManager.enumBonus.iceMeteorstorm: GetComponentInChildren<SceneIceMeteorstorm>().GreatMeteor(); break;
+			case ShopManager.enumBonus.iceBB: GetComponentInChildren<SceneBBChanger>().BBFireChange((int)MainGameCamera.TypeOfBBFire.ice); break;
+			case ShopManager.enumBonus.glassBB: GetComponentInChildren<SceneBBChanger>().BBFireChange((int)MainGameCamera.TypeOfBBFire.glass); break;
+			case ShopManager.enumBonus.thunderbolt: GetComponentInChildren<SceneThunderbolt>().GreatThunder(); break;
+			case ShopManager.enumBonus.tornado: GetComponentInChildren<SceneTornado>().GreatTornado(); break;
+			case ShopManager.enumBonus.waterGeyser: GetComponentInChildren<SceneWaterGeyser>().GreatGeyser(); break;
+		}
 	}
 }

@@ -1,7 +1,8 @@
-// Stand-in for Unity's physics engine, plain (no solver): each fixed step moves the bodies by velocity, gravity and
-// ConstantForce, stops them against colliders without a moving body, and sends OnCollisionEnter / OnTriggerEnter the
-// first step two colliders touch (two moving bodies then share their speed along the line between them). Once a
-// frame it also sends OnMouseDown / OnMouseDrag to the collider under a tap, and OnGUI.
+// Stand-in for Unity's physics engine, plain (no solver): each fixed step moves the bodies by velocity, gravity,
+// ConstantForce and the push of a kinematic body moved into them, stops them against colliders without a moving body,
+// and sends OnCollisionEnter / OnTriggerEnter the first step two colliders touch (two moving bodies then share their
+// speed along the line between them). Once a frame it also sends OnMouseDown / OnMouseDrag to the collider under a
+// tap, and OnGUI.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -12,6 +13,7 @@ namespace UnityEngine
 		const float Skin = 0.001f;
 		static readonly Vector3[] axes = { Vector3.right, Vector3.up, Vector3.forward };
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		static Dictionary<Collider, (Vector3, float)> held = new Dictionary<Collider, (Vector3, float)>();
 		static int frame = -1;
 		static GameObject pressed;
 
@@ -24,6 +26,7 @@ namespace UnityEngine
 			Collider[] all = Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToArray();
 			Collider[] walls = all.Where(c => !c.isTrigger && !Moves(c.attachedRigidbody)).ToArray();
 			Bounds[] wb = walls.Select(c => c.bounds).ToArray();
+			Carry(all);
 			var before = new Dictionary<Rigidbody, Vector3>();
 			foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>().Where(Moves))
 			{
@@ -56,6 +59,26 @@ namespace UnityEngine
 				rb.velocity = v;
 			}
 			Contacts(all, before);
+		}
+
+		// A kinematic body moved by its transform pushes the moving bodies it touches at its own speed (as Unity's solver does).
+		static void Carry(Collider[] all)
+		{
+			var now = new Dictionary<Collider, (Vector3, float)>();
+			foreach (Collider k in all.Where(c => !c.isTrigger && c.attachedRigidbody != null && c.attachedRigidbody.isKinematic))
+			{
+				Bounds kb = k.bounds;
+				now[k] = (kb.center, Time.time);
+				if (!held.TryGetValue(k, out var was) || was.Item1 == kb.center || Time.time <= was.Item2) continue;
+				Vector3 u = (kb.center - was.Item1) / (Time.time - was.Item2), n = u.normalized;
+				foreach (Collider c in all)
+				{
+					Rigidbody r = c.attachedRigidbody;
+					float s = Moves(r) && !c.isTrigger && Touch(c.bounds, kb) ? u.magnitude - Vector3.Dot(r.velocity, n) : 0;
+					if (s > 0) r.velocity += n * s;
+				}
+			}
+			held = now;
 		}
 
 		// Whether a and b overlap (by more than the skin) across the two axes other than e.
