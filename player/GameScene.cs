@@ -216,3 +216,19 @@ public static partial class Scenes
         return Host.Prefab(cage);
     }
 }
+
+public static partial class Scenes
+{
+    /// "SceneTuto" (shared/scenes.md 2.5): "SceneGame" with the tutorial's manager, its two-step panel and the
+    /// target marker that LevelsManagerPrefab puts on the monster the tutorial file marks.
+    static void Tuto()
+    {
+        Game();
+        Add<TutoManager>("TutoManager");
+        Transform panel = Page(Object.FindObjectOfType<GameManager>().UIServ, "TutoPannel");
+        Add<Image>("Img1", panel);
+        Add<Image>("Img2", panel);
+        var target = Add<CibleForTuto>("Target");
+        target.gameObject.AddComponent<RotationTarget>();
+    }
+}

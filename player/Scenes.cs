@@ -14,6 +14,7 @@ public static partial class Scenes
         Host.Register("Loading", () => Go("Loading").AddComponent<LoadingScript>());
         Host.Register("LevelSelector 1", LevelSelector);
         Host.Register("SceneGame", Game);
+        Host.Register("SceneTuto", Tuto);
         Host.Register("SceneCutsceneScaffold", CutsceneScaffold);
         Host.Register("SceneCutsceneSmallIsland", CutsceneSmallIsland);
         Host.Register("SceneCutsceneTrain", CutsceneTrain);

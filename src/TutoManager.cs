@@ -1,9 +1,14 @@
-// The game's own tutorial settings: the bonus a tutorial lets the player try (declared; behaviour comes later).
-public class TutoManager {
-	static TutoManager instance;
-	public static TutoManager Instance {
-		get { return instance ?? (instance = new TutoManager()); }
-	}
+// The game's own tutorial manager of "SceneTuto": the bonus the tutorial lets the player try, by the level's
+// nbTuto (tutorial n teaches bonus n - 1 of ShopManager.enumBonus).
+using UnityEngine;
+
+public class TutoManager : MonoBehaviour {
+	public static TutoManager Instance { get; private set; }
 
 	public ShopManager.enumBonus BonusToTest;
+
+	void Awake() {
+		Instance = this;
+		BonusToTest = (ShopManager.enumBonus)(LevelsManagerPrefab.Instance.LevelList[LevelsManagerPrefab.Instance.lvToLoad].nbTuto - 1);
+	}
 }
