@@ -49,7 +49,7 @@ public class LevelsManagerPrefab : MonoBehaviour {
 			level.loadMe(LevelPath("Tuto"));
 		}
 		foreach (SceneObject o in level.sceneObjects) {
-			GameObject prefab = System.Array.Find(prefabs, p => p.name == o.name);
+			GameObject prefab = System.Array.Find(prefabs, p => p && p.name == o.name);
 			if (prefab == null) {
 				Debug.LogError("loadALevel: no prefab " + o.name);
 				continue;

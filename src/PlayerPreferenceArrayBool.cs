@@ -12,7 +12,6 @@ public class PlayerPreferenceArrayBool {
 		set {
 			if (value == this[i]) return;
 			PlayerPrefs.SetInt(key + i, value ? 1 : 0);
-			PlayerPrefs.Save();
 		}
 	}
 }

@@ -13,7 +13,6 @@ public class PlayerPreferenceArrayInt {
 		set {
 			if (value == this[i]) return;
 			PlayerPrefs.SetInt(key + i, value);
-			PlayerPrefs.Save();
 			if (changed != null) changed();
 		}
 	}

@@ -13,7 +13,6 @@ public class PlayerPreferenceBool {
 		set {
 			if (value == val) return;
 			PlayerPrefs.SetInt(key, value ? 1 : 0);
-			PlayerPrefs.Save();
 			if (onchange != null) onchange(value);
 		}
 	}

@@ -34,7 +34,6 @@ namespace AndroidPlugin
 			{
 				Debug.Log("AppState: store " + data.Length + " bytes in state " + stateKey);
 				PlayerPrefs.SetString("AppState" + stateKey, Convert.ToBase64String(data));
-				PlayerPrefs.Save();
 			}
 
 			public static void load(int stateKey)

@@ -314,12 +314,7 @@ namespace UnityEngine
         internal int frame;
         internal bool done;
     }
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
-    }
+    public class AsyncOperation : YieldInstruction { }
 
     public static class Time
     {
@@ -408,7 +403,7 @@ namespace UnityEngine
         public static Object[] FindObjectsOfTypeAll(Type type) => Engine.Find(type, true).ToArray();
     }
 
-    /// The host's side (not Unity's): what Unity's player does for the scripts, driven by the start and the tests.
+    // The host's side (not Unity's): what Unity's player does for the scripts, driven by the start and the tests.
     public static class Host
     {
         public static float FrameTime = 1f / 30f;
@@ -419,7 +414,7 @@ namespace UnityEngine
         public static void Register(string scene, Action build) => Engine.scenes[scene] = build;
         public static void LoadFirst(string scene) => Engine.Load(scene);
         public static string ActiveScene => Engine.active;
-        /// Builds a prefab: an asset hierarchy outside the scene, never awoken, only copied by Instantiate.
+        // Builds a prefab: an asset hierarchy outside the scene, never awoken, only copied by Instantiate.
         public static GameObject Prefab(GameObject root) { root.transform.Detach(); root.assetRoot = true; return root; }
         public static void Key(KeyCode key) => Engine.input.Enqueue(() => Input.down.Add(key));
         public static void Tap(Vector3 screen)
@@ -438,7 +433,7 @@ namespace UnityEngine
             float end = Time.unscaledTime + seconds - FrameTime / 2;
             do Engine.Frame(); while ((Time.unscaledTime < end || Engine.input.Count > 0) && !QuitRequested);
         }
-        /// Ends the running game as if the program stopped: every object goes, PlayerPrefs are read again from the file.
+        // Ends the running game as if the program stopped: every object goes, PlayerPrefs are saved and read again.
         public static void Reset()
         {
             while (Engine.objects.Count > 0)
@@ -450,6 +445,7 @@ namespace UnityEngine
             Engine.pending = null; Engine.active = null;
             Time.time = Time.unscaledTime = Time.realtimeSinceStartup = 0; Time.timeScale = 1; Time.frameCount = 0;
             QuitRequested = false;
+            PlayerPrefs.Save();
             PlayerPrefs.Forget();
         }
     }
@@ -462,7 +458,6 @@ namespace UnityEngine
         internal static readonly Queue<Action> input = new Queue<Action>();
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static string active, pending;
-        internal static AsyncOperation pendingOp;
         static bool loading;
         static float fixedLeft;
 
@@ -695,7 +690,6 @@ namespace UnityEngine
         {
             WaitForSeconds _ => Time.time >= c.until,
             Coroutine other => other.done,
-            AsyncOperation op => op.isDone,
             _ => true,
         };
 
@@ -718,7 +712,7 @@ namespace UnityEngine
                 fixedLeft -= Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
                 Each("FixedUpdate");
-                PhysicsStep?.Invoke();
+                Simulation.Step();
             }
             Time.deltaTime = frameDelta;
 
@@ -728,11 +722,13 @@ namespace UnityEngine
                 foreach (var m in Behaviours())
                     if (!m.started && m.awoken && m.isActiveAndEnabled && !m.destroyed) { m.started = any = true; Call(m, "Start"); }
             }
+            Mouse();
             Each("Update");
             foreach (var c in routines.ToArray())
                 if (!c.done && !c.owner.destroyed && Ready(c)) Advance(c);
             Animator.Tick();
             Each("LateUpdate");
+            Each("OnGUI");
 
             Input.down.Clear();
             Input.mouseDown = Input.mouseUp = false;
@@ -742,15 +738,20 @@ namespace UnityEngine
             if (pending != null)
             {
                 string scene = pending;
-                var op = pendingOp;
                 pending = null;
-                pendingOp = null;
                 Load(scene);
-                if (op != null) op.isDone = true;
             }
         }
 
-        internal static Action PhysicsStep = Simulation.Step;
+        // OnMouseDown on the object under a tap, then OnMouseDrag while it is held.
+        static GameObject pressed;
+        static void Mouse()
+        {
+            if (Input.mouseDown)
+                pressed = Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit hit) ? hit.collider.gameObject : null;
+            if (pressed && Input.mouseHeld)
+                foreach (var m in pressed.GetComponents<MonoBehaviour>()) Call(m, Input.mouseDown ? "OnMouseDown" : "OnMouseDrag");
+        }
 
         static void Each(string message)
         {
@@ -766,7 +767,7 @@ namespace UnityEngine
                 return;
             }
             foreach (var g in objects.ToArray())
-                if (g.transform.parent == null && !g.keep && !g.IsAsset) DestroyNow(g);
+                if (g.transform.parent == null && !g.keep) DestroyNow(g);
             destroyQueue.RemoveAll(d => d.obj.destroyed);
             active = scene;
             Debug.Log("Scene loaded: " + scene);
@@ -798,7 +799,7 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             LoadScene(sceneName);
-            return Engine.pendingOp = new AsyncOperation();
+            return new AsyncOperation();
         }
     }
 }

@@ -1,8 +1,7 @@
 // Stand-in for Unity's physics engine, plain (no solver): each fixed step moves the bodies by velocity, gravity,
 // ConstantForce and the push of a kinematic body moved into them, stops them against colliders without a moving body,
 // and sends OnCollisionEnter / OnTriggerEnter the first step two colliders touch (two moving bodies then share their
-// speed along the line between them). Once a frame it also sends OnMouseDown / OnMouseDrag to the collider under a
-// tap, and OnGUI.
+// speed along the line between them).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -14,14 +13,11 @@ namespace UnityEngine
 		static readonly Vector3[] axes = { Vector3.right, Vector3.up, Vector3.forward };
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		static Dictionary<Collider, (Vector3, float)> held = new Dictionary<Collider, (Vector3, float)>();
-		static int frame = -1;
-		static GameObject pressed;
 
 		static bool Moves(Rigidbody r) { return r != null && !r.isKinematic; }
 
 		internal static void Step()
 		{
-			if (frame != Time.frameCount) { frame = Time.frameCount; Frame(); }
 			float dt = Time.fixedDeltaTime;
 			Collider[] all = Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToArray();
 			Collider[] walls = all.Where(c => !c.isTrigger && !Moves(c.attachedRigidbody)).ToArray();
@@ -159,18 +155,5 @@ namespace UnityEngine
 			foreach (MonoBehaviour m in g.GetComponents<MonoBehaviour>()) Engine.Call(m, message, arg);
 		}
 
-		static void Frame()
-		{
-			Camera cam = Camera.main;
-			RaycastHit hit;
-			if (Input.GetMouseButtonDown(0))
-			{
-				pressed = cam != null && Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit) ? hit.collider.gameObject : null;
-				if (pressed) Send(pressed, "OnMouseDown", null);
-			}
-			if (Input.GetMouseButton(0) && pressed) Send(pressed, "OnMouseDrag", null);
-			foreach (MonoBehaviour m in Engine.Behaviours())
-				if (m.isActiveAndEnabled) Engine.Call(m, "OnGUI");
-		}
 	}
 }
