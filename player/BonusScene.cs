@@ -42,7 +42,7 @@ public static partial class Scenes
         sg.power = 10000;
     }
 
-    /// The ice bubble's burst: six ice cubes that fall through after 0.5 s, and a middle one.
+    // The ice bubble's burst: six ice cubes that fall through after 0.5 s, and a middle one.
     static GameObject IceBurst()
     {
         var burst = Host.Prefab(Go("IceBurst"));

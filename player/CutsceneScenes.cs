@@ -6,7 +6,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    /// The root, its cameras (the second inactive), SceneLoader, SoundClick and the director with its managers and timeline.
+    // The root, its cameras (the second inactive), SceneLoader, SoundClick and the director with its managers and timeline.
     static GameObject Cutscene(string root, params string[] events)
     {
         Transform r = Go(root).transform;
@@ -25,7 +25,7 @@ public static partial class Scenes
         return director;
     }
 
-    /// An Animator on that object playing a clip of these events, each "time function [int]".
+    // An Animator on that object playing a clip of these events, each "time function [int]".
     static void Timeline(GameObject go, params string[] events)
     {
         var clip = new AnimationClip { name = go.name };
@@ -34,7 +34,7 @@ public static partial class Scenes
         go.AddComponent<Animator>().clip = clip;
     }
 
-    /// A cutscene bubble: its child "BBBody" with a MeshCollider and a Rigidbody without gravity.
+    // A cutscene bubble: its child "BBBody" with a MeshCollider and a Rigidbody without gravity.
     static GameObject Bubble(string name, Transform parent, Vector3 at, bool active = true)
     {
         var bb = Go(name, parent, active);
@@ -45,7 +45,7 @@ public static partial class Scenes
         return bb;
     }
 
-    /// The friends held on the gallows: a target, a frowning monster; the cannon and its bubble appear, fire, the cage bursts.
+    // The friends held on the gallows: a target, a frowning monster; the cannon and its bubble appear, fire, the cage bursts.
     static void CutsceneScaffold()
     {
         var d = Cutscene("Cutscene_CutsceneWorldGallows",
@@ -74,8 +74,7 @@ public static partial class Scenes
         cage.transform.position = new Vector3(-40, 58, -100);
         var ce = cage.AddComponent<CageExplosion>();
         ce.BouncyEffect = new PhysicMaterial { bounciness = 1 };
-        ce.Sparkles = Host.Prefab(Go("Sparkles"));
-        ce.Sparkles.AddComponent<autoDestroy>();
+        ce.Sparkles = Fx("Sparkles");
         ce.BubbleBlast = Host.Prefab(Go("BubbleBlast"));
         var body = Go("BBBody", ce.BubbleBlast.transform);
         body.AddComponent<SphereCollider>();
@@ -89,7 +88,7 @@ public static partial class Scenes
         Timeline(cage, "6 ExploseMeNowForCinematic");
     }
 
-    /// Three friends appear on the island, one wobbling and cheering; a blast: they drop, one is destroyed, the others taken.
+    // Three friends appear on the island, one wobbling and cheering; a blast: they drop, one is destroyed, the others taken.
     static void CutsceneSmallIsland()
     {
         var d = Cutscene("Cutscene_SmallIsland",
@@ -122,7 +121,7 @@ public static partial class Scenes
         d.AddComponent<AnimBBShake>();
     }
 
-    /// On the train: riders held still, the hero into the cannon, the cage bursts, victory and firework; the cannon goes.
+    // On the train: riders held still, the hero into the cannon, the cage bursts, victory and firework; the cannon goes.
     static void CutsceneTrain()
     {
         var d = Cutscene("Cutscene_Train2",

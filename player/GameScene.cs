@@ -9,12 +9,10 @@ public static partial class Scenes
     static readonly Mesh mesh = new Mesh { name = "Blank" };
     static readonly Material blank = new Material { name = "Blank" };
 
-    static void Game()
+    static UIServerNix Game()
     {
         SoundClick();
-        var cam = Add<Camera>("Main Camera");
-        cam.tag = "MainCamera";
-        cam.transform.position = new Vector3(0, 7, -12);
+        var cam = Camera(new Vector3(0, 7, -12));
         cam.transform.LookAt(new Vector3(0, 1, 6));
         cam.gameObject.AddComponent<Thinksquirrel.CShake.CameraShake>();
         var mgc = cam.gameObject.AddComponent<MainGameCamera>();
@@ -35,7 +33,7 @@ public static partial class Scenes
         mgc.bbFire = new[] { shot, Host.Prefab(ice.gameObject), Host.Prefab(glass.gameObject) };
         Add<SceneLoader>("SceneLoader");
         Add<SceneBuildingManagerPrefab>("SceneBuildingManagerPrefab");
-        GameUI();
+        var ui = GameUI();
         Spells();
 
         var w2 = World("World02", "Loco", new Vector3(-11, 2, 8), new Vector3(2, 4, 20));
@@ -62,15 +60,14 @@ public static partial class Scenes
             World("World01", "House", new Vector3(-10, 2, 15), new Vector3(3, 4, 3)), w2, w3, Host.Prefab(bomb), Cage(fx),
             Monster("CubeMonster", 2, fx), Monster("RectangleMonster", 3, fx), Monster("TriangleMonster", 1.6f, fx), Monster("BarilMonster", 2.4f, fx),
         };
+        return ui;
     }
 
-    /// The GameManager and its UI: pages, popups, the monster icon, the texts.
-    static void GameUI()
+    // The GameManager and its UI: pages, popups, the monster icon, the texts.
+    static UIServerNix GameUI()
     {
         var gm = Add<GameManager>("GameManager");
-        var ui = gm.UIServ = Add<UIServerNix>("UIServer");
-        ui.gameObject.AddComponent<RectTransform>();
-        ui.firstPage = "SkipIntro";
+        var ui = gm.UIServ = UIServer("SkipIntro");
         gm.star1 = Clip("star1"); gm.star2 = Clip("star2"); gm.star3 = Clip("star3");
         gm.clic = Clip("clic"); gm.back = Clip("back"); gm.boxopen = Clip("boxopen");
         gm.musicGameOver = Clip("musicGameOver", 30);
@@ -111,13 +108,8 @@ public static partial class Scenes
         Transform window = Go("Window", Page(ui, "Ask4Rate")).transform;
         Add<Toggle>("Toggle", window);
         names.BtnName[4] = Label("Ask4RateText", window);
-
-        var shop = Add<NameButton>("NameButton", ui.transform);
-        Transform sp = Page(ui, "Shop"), confirm = Page(ui, "PopupConfirmPurchase", "ConfirmPurchase");
-        shop.BtnName = new[] { Label("ShopName", sp), Label("BankText", sp), Label("ArtilleryText", sp), Label("BuyText", sp),
-            Label("NoText", confirm), Label("YesText", confirm), Label("UnlockLevelsText", Page(ui, "PopupNoVieoAvaible", "NoVieoAvaible")),
-            Label("NotEnoughCoinsText", Page(ui, "PopupNeedMoney", "NeedMoney")) };
-        Add<ShopManager>("ShopManager").UIServ = ui;
+        Shop(ui);
+        return ui;
     }
 
     static GameObject Fx(string name)
@@ -136,7 +128,7 @@ public static partial class Scenes
         return g;
     }
 
-    /// A box of that size (a Rigidbody of that mass when mass > 0).
+    // A box of that size (a Rigidbody of that mass when mass > 0).
     static GameObject Box(string name, Transform parent, Vector3 at, Vector3 size, float mass = 0)
     {
         var g = Shape(name, parent, at);
@@ -145,7 +137,7 @@ public static partial class Scenes
         return g;
     }
 
-    /// A bubble of radius 0.5 flying without gravity.
+    // A bubble of radius 0.5 flying without gravity.
     static GameObject Ball(string name, Transform parent, float mass, bool trigger = false)
     {
         var g = Shape(name, parent, Vector3.zero);
@@ -156,7 +148,7 @@ public static partial class Scenes
         return g;
     }
 
-    /// A world: its ground (top at y 0), roof, spell pointer, victory sounds, and a decor part that counts its achievement when hit.
+    // A world: its ground (top at y 0), roof, spell pointer, victory sounds, and a decor part that counts its achievement when hit.
     static GameObject World(string name, string decor, Vector3 decorAt, Vector3 decorSize)
     {
         var w = Host.Prefab(Go(name));
@@ -173,7 +165,7 @@ public static partial class Scenes
         return w;
     }
 
-    /// A monster of that height standing on y 0 (its root is at y 2): Body with its eyes and hat; the rectangle breaks.
+    // A monster of that height standing on y 0 (its root is at y 2): Body with its eyes and hat; the rectangle breaks.
     static GameObject Monster(string name, float height, GameObject fx)
     {
         var m = Host.Prefab(Go(name)).AddComponent<BBMonster>();
@@ -198,7 +190,7 @@ public static partial class Scenes
         return m.gameObject;
     }
 
-    /// A wooden cage (root at y 1, standing on y 0) holding a friend: scenes.md section 3.
+    // A wooden cage (root at y 1, standing on y 0) holding a friend: scenes.md section 3.
     static GameObject Cage(GameObject fx)
     {
         var cage = Box("CageWood", null, Vector3.zero, new Vector3(2, 2, 2), 9);
@@ -219,13 +211,13 @@ public static partial class Scenes
 
 public static partial class Scenes
 {
-    /// "SceneTuto" (shared/scenes.md 2.5): "SceneGame" with the tutorial's manager, its two-step panel and the
-    /// target marker that LevelsManagerPrefab puts on the monster the tutorial file marks.
+    // "SceneTuto" (shared/scenes.md 2.5): "SceneGame" with the tutorial's manager, its two-step panel and the
+    // target marker that LevelsManagerPrefab puts on the monster the tutorial file marks.
     static void Tuto()
     {
-        Game();
+        var ui = Game();
         Add<TutoManager>("TutoManager");
-        Transform panel = Page(Object.FindObjectOfType<GameManager>().UIServ, "TutoPannel");
+        Transform panel = Page(ui, "TutoPannel");
         Add<Image>("Img1", panel);
         Add<Image>("Img2", panel);
         var target = Add<CibleForTuto>("Target");

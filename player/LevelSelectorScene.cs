@@ -9,9 +9,7 @@ public static partial class Scenes
     static void LevelSelector()
     {
         SoundClick();
-        var cam = Add<Camera>("Main Camera");
-        cam.tag = "MainCamera";
-        cam.transform.position = new Vector3(40.5f, -65, -49);
+        var cam = Camera(new Vector3(40.5f, -65, -49));
         cam.farClipPlane = 40;
         cam.gameObject.AddComponent<LevelSelectorCamera2>().sceneLoader = cam.gameObject.AddComponent<SceneLoader>();
 
@@ -32,44 +30,26 @@ public static partial class Scenes
         for (W w = W.EmptyBegin; w <= W.EmptyEnd; w++)
         {
             lsm.listWorlds.Add(w);
-            typeof(LevelSelectorManager).GetField(w + "Prefab").SetValue(lsm, World(w.ToString(), w == W.EmptyBegin || w == W.EmptyEnd ? null : cube));
+            typeof(LevelSelectorManager).GetField(w + "Prefab").SetValue(lsm, MapWorld(w.ToString(), w == W.EmptyBegin || w == W.EmptyEnd ? null : cube));
         }
 
-        var ui = Add<UIServerNix>("UIServer");
-        ui.gameObject.AddComponent<RectTransform>();
-        ui.firstPage = "LvSelectUI";
+        var ui = UIServer("LvSelectUI");
         Transform popups = Go("Popups", ui.transform).transform;
-        var names = Add<NameButton>("NameButton", ui.transform);
-        names.BtnName = new Text[8];
-        Transform page = Page(ui, "PopupConfirmPurchase", "ConfirmPurchase", popups);
-        names.BtnName[4] = Label("NoText", page);
-        names.BtnName[5] = Label("YesText", page);
-        page = Page(ui, "PopupNeedMoney", "NeedMoney", popups);
-        names.BtnName[7] = Label("NotEnoughCoinsText", page);
-        page = Page(ui, "PopupNoVieoAvaible", "NoVieoAvaible", popups);
-        names.BtnName[6] = Label("UnlockLevelsText", page);
-        lsm.btnInAppFromNoVideo = Add<Button>("BtnInAppFromNoVideo", page).gameObject;
-
         var lvUI = Add<LvSelectUIManager>("LvSelectUIManager");
         lvUI.UIServ = ui;
         lvUI.clic = Clip("clic");
-        Add<ShopManager>("ShopManager").UIServ = ui;
-        page = Page(ui, "LvSelectUI");
+        Transform page = Page(ui, "LvSelectUI");
         lvUI.inAppPrice = new[] { Label("UnlockPrice", Add<Button>("BtnUnlockLevels", page).transform) };
         Add<Button>("BtnHome", page);
         Add<Button>("BtnShop", page);
-        page = Page(ui, "Shop");
-        names.BtnName[0] = Label("ShopName", page);
-        names.BtnName[1] = Label("BankText", page);
-        names.BtnName[2] = Label("ArtilleryText", page);
-        names.BtnName[3] = Label("BuyText", page);
+        lsm.btnInAppFromNoVideo = Add<Button>("BtnInAppFromNoVideo", Shop(ui, popups)).gameObject;
         page = Page(ui, "Alert");
         lvUI.alertText = Label("AlertText", page);
     }
 
-    /// A world of the map (a prefab): its ends "Left" and "Right", and child 1 "Map", shown while in
-    /// view, holding its reperes (left end, right end, bottom) and its 20 level points.
-    static LevelSelectorBG World(string name, LevelSelectorCube cube)
+    // A world of the map (a prefab): its ends "Left" and "Right", and child 1 "Map", shown while in
+    // view, holding its reperes (left end, right end, bottom) and its 20 level points.
+    static LevelSelectorBG MapWorld(string name, LevelSelectorCube cube)
     {
         var bg = Host.Prefab(Go(name)).AddComponent<LevelSelectorBG>();
         Go("Left", bg.transform).transform.localPosition = new Vector3(-37.5f, 0, 0);

@@ -58,16 +58,17 @@ public static class Program
     static object Arg(string s) => int.TryParse(s, out int i) ? i : bool.TryParse(s, out bool b) ? b : float.TryParse(s, out float f) ? f
         : (object)GameObject.Find(s)?.GetComponent<Selectable>() ?? s;
 
-    /// The active scene, the UI pages shown, the texts shown, coins and stars.
+    // The active scene, the UI pages shown, the texts shown, the sounds heard, coins and stars.
     public static string Show()
     {
         var pages = UnityEngine.Object.FindObjectsOfType<UIServerNix>().Select(u => u._currentPage + " (over: "
             + string.Join(", ", u.GetComponentsInChildren<CPanelNix>().Select(p => p.name).Where(n => n != u._currentPage)) + ")");
         var texts = UnityEngine.Object.FindObjectsOfType<Text>().Where(t => !string.IsNullOrEmpty(t.text)).Select(t => t.name + ": " + t.text);
         var pref = BBPlayerPref.Instance;
+        var levels = LevelsManagerPrefab.Instance;
         int stars = 0;
-        if (pref) for (int l = 0; l < 200; l++) stars += Math.Max(0, pref.starPerLevel[l]);
+        if (pref && levels) for (int l = 0; l < levels.LevelList.Count; l++) stars += Math.Max(0, pref.starPerLevel[l]);
         return "scene: " + Host.ActiveScene + "\npages: " + string.Join("; ", pages) + "\ntexts: " + string.Join(" | ", texts)
-            + (pref ? "\ncoins: " + pref.Coins.val + ", stars: " + stars : "");
+            + "\nsounds: " + string.Join(", ", SoundEventManager.I.Playing()) + (pref ? "\ncoins: " + pref.Coins.val + ", stars: " + stars : "");
     }
 }

@@ -13,7 +13,7 @@ public static partial class Scenes
         Host.Register("SceneMenu", Menu);
         Host.Register("Loading", () => Go("Loading").AddComponent<LoadingScript>());
         Host.Register("LevelSelector 1", LevelSelector);
-        Host.Register("SceneGame", Game);
+        Host.Register("SceneGame", () => Game());
         Host.Register("SceneTuto", Tuto);
         Host.Register("SceneCutsceneScaffold", CutsceneScaffold);
         Host.Register("SceneCutsceneSmallIsland", CutsceneSmallIsland);
@@ -42,7 +42,7 @@ public static partial class Scenes
 
     public static RefAudioClip Clip(string name, float length = 0.5f) => new RefAudioClip { name = name, length = length };
 
-    /// A UI page: a CPanelNix with its show/hide animation, named by its object or by page.
+    // A UI page: a CPanelNix with its show/hide animation, named by its object or by page.
     public static Transform Page(UIServerNix ui, string name, string page = null, Transform parent = null)
     {
         var p = Add<CPanelNix>(name, parent ?? ui.transform);
@@ -51,18 +51,40 @@ public static partial class Scenes
         return p.transform;
     }
 
-    static void Camera(Vector3 position)
+    static Camera Camera(Vector3 position)
     {
         var cam = Add<Camera>("Main Camera");
         cam.tag = "MainCamera";
         cam.transform.position = position;
+        return cam;
+    }
+
+    static UIServerNix UIServer(string firstPage)
+    {
+        var ui = Add<UIServerNix>("UIServer");
+        ui.gameObject.AddComponent<RectTransform>();
+        ui.firstPage = firstPage;
+        return ui;
+    }
+
+    // The shop page, its three popups (under parent, else the UIServer), their NameButton texts, ShopManager; returns "PopupNoVieoAvaible".
+    static Transform Shop(UIServerNix ui, Transform parent = null)
+    {
+        var names = Add<NameButton>("NameButton", ui.transform);
+        Transform sp = Page(ui, "Shop"), confirm = Page(ui, "PopupConfirmPurchase", "ConfirmPurchase", parent);
+        Transform noVideo = Page(ui, "PopupNoVieoAvaible", "NoVieoAvaible", parent);
+        names.BtnName = new[] { Label("ShopName", sp), Label("BankText", sp), Label("ArtilleryText", sp), Label("BuyText", sp),
+            Label("NoText", confirm), Label("YesText", confirm), Label("UnlockLevelsText", noVideo),
+            Label("NotEnoughCoinsText", Page(ui, "PopupNeedMoney", "NeedMoney", parent)) };
+        Add<ShopManager>("ShopManager").UIServ = ui;
+        return noVideo;
     }
 
     static void SoundClick() { var s = Add<StartClick>("SoundClick"); s.click = Clip("click"); s.back = Clip("back"); }
 
     static PlayerPreference Pref(string key, int value = 0) => new PlayerPreference { key = key, defaultValue = value };
 
-    /// The managers kept across scenes (shared/scenes.md 2.0), built with the home scene.
+    // The managers kept across scenes (shared/scenes.md 2.0), built with the home scene.
     static void Managers()
     {
         Transform root = Go("Managers").AddComponent<DontDestroyForManagersRoot>().transform;
@@ -104,15 +126,13 @@ public static partial class Scenes
         Add<LevelsManagerPrefab>("LevelsManagerPrefab", root);
     }
 
-    /// "SceneMenu", the home (shared/scenes.md 2.1).
+    // "SceneMenu", the home (shared/scenes.md 2.1).
     static void Menu()
     {
         Managers();
         SoundClick();
         Camera(new Vector3(0, 5, -20));
-        var ui = Add<UIServerNix>("UIServer");
-        ui.gameObject.AddComponent<RectTransform>();
-        ui.firstPage = "Home";
+        var ui = UIServer("Home");
         var home = Go("HomeManager").AddComponent<HomeManager>();
         home.UIServ = ui;
         home.clic = Clip("clic");

@@ -1,4 +1,4 @@
-// The game's own ad banner image (declared; behaviour comes later).
+// The game's own ad banner image: BBPlayerPref hides it, and the ad it opens, once the ads are bought off.
 using UnityEngine;
 
 public class AdsSprite : MonoBehaviour {

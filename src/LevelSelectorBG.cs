@@ -7,10 +7,10 @@ public class LevelSelectorBG : MonoBehaviour {
 
 	public void SetPosition(int cursor) {
 		LevelSelectorPoint[] points = GetComponentsInChildren<LevelSelectorPoint>(true);
-		for (int i = 0; i < points.Length && cursor * 20 + i < LevelsManagerPrefab.Instance.LevelList.Count; i++) {
+		for (int i = 0, level = cursor * 20; i < points.Length && level < LevelsManagerPrefab.Instance.LevelList.Count; i++, level++) {
 			LevelSelectorCube cube = Instantiate(cubePrefab, points[i].transform.position, points[i].transform.rotation, points[i].transform);
-			cube.name = "Level" + Common.int2String000(cursor * 20 + i + 1) + "(Clone)";
-			cube.SetLevel(cursor * 20 + i);
+			cube.name = "Level" + Common.int2String000(level + 1) + "(Clone)";
+			cube.SetLevel(level);
 		}
 	}
 }

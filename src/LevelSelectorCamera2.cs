@@ -11,11 +11,11 @@ public class LevelSelectorCamera2 : MonoBehaviour {
 
 	void Update() {
 		if (!Input.GetButtonUp("Fire1")) return;
-		GameObject item = Common.GetClickedItem(GetComponent<Camera>());
 		if (isTapingOnUI) {
 			isTapingOnUI = false;
 			return;
 		}
+		GameObject item = Common.GetClickedItem(GetComponent<Camera>());
 		LevelSelectorCube cube = item != null ? item.GetComponentInParent<LevelSelectorCube>() : null;
 		if (cube == null) return;
 		if (cube.isLocked) {

@@ -39,7 +39,7 @@ public class LevelsManagerPrefab : MonoBehaviour {
 	}
 
 	void OnSceneLoaded(Scene scene, LoadSceneMode mode) {
-		if (this && lvToLoad >= 0 && (scene.name == "SceneGame" || scene.name == "SceneTuto")) loadALevel(lvToLoad);
+		if (lvToLoad >= 0 && (scene.name == "SceneGame" || scene.name == "SceneTuto")) loadALevel(lvToLoad);
 	}
 
 	public void loadALevel(int index) {
@@ -62,7 +62,8 @@ public class LevelsManagerPrefab : MonoBehaviour {
 				monster.hatType = o.HatType;
 				monster.isTutoTarget = o.tutoTarget;
 			}
-			if (o.tutoTarget && FindObjectOfType<CibleForTuto>() != null) FindObjectOfType<CibleForTuto>().targetMonster = go.transform;
+			CibleForTuto target = FindObjectOfType<CibleForTuto>();
+			if (o.tutoTarget && target != null) target.targetMonster = go.transform;
 		}
 	}
 

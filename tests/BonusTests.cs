@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -6,23 +5,6 @@ using Xunit;
 [Collection("Game")]
 public class BonusTests : GameTest
 {
-    // Plays level n (1-based) from home through the level selector, the levels before it won; skips the intro.
-    static void Play(int n)
-    {
-        for (int l = 0; l < System.Math.Max(n - 1, 1); l++) PlayerPrefs.SetInt("starPerLevel" + l, 1);
-        Host.LoadFirst("SceneMenu");
-        Host.Run(1);
-        Cmd("press HomeManager launchPlay", 1);
-        Cmd("tap Level" + n.ToString("D3") + "(Clone)", 1);
-        Cmd("key Escape", 0.5f);
-    }
-
-    static void Cmd(string line, float wait = 0.5f)
-    {
-        Program.Command(line);
-        Host.Run(wait);
-    }
-
     // Opens the bonus's spell panel and presses its button.
     static void Cast(int bonus, float wait = 0.5f)
     {
@@ -30,9 +12,6 @@ public class BonusTests : GameTest
         Cmd("press SpellBook cast " + bonus, wait);
     }
 
-    static GameObject Find(string name) => GameObject.Find(name);
-    static string Page => Object.FindObjectOfType<UIServerNix>()._currentPage;
-    static bool Shown(string page) => Object.FindObjectOfType<UIServerNix>().GetComponentsInChildren<CPanelNix>().Any(p => p.page == page || p.name == page);
     static BBPlayerPref Pref => BBPlayerPref.Instance;
 
     [Theory]
@@ -40,7 +19,7 @@ public class BonusTests : GameTest
     public void SpellCastWhileOneIsLeftThrowsTheMonsterAndItsCountDropsAndIsKept(int bonus)
     {
         Play(1);
-        Transform body = Find("CubeMonster/Body").transform;
+        Transform body = GameObject.Find("CubeMonster/Body").transform;
         Cast(bonus, 0);
         bool thrown = false;
         for (int i = 0; i < 16; i++, Host.Run(0.5f)) thrown |= !body || (body.position - new Vector3(-4, 1, 8)).magnitude > 2;
@@ -48,8 +27,7 @@ public class BonusTests : GameTest
         Assert.Equal((0, 1, 1), (Pref.bonusCpt[bonus], Pref.Nb_useBonus.val, GameManager.Instance.NbBonusUsed));
         Assert.False(Shown("BonusMeteors") || Shown("BonusCataclysm"));
         Host.Reset();
-        Host.LoadFirst("SceneMenu");
-        Host.Run(1);
+        Menu();
         Assert.Equal((0, 1), (Pref.bonusCpt[bonus], Pref.Nb_useBonus.val));
     }
 
@@ -59,17 +37,17 @@ public class BonusTests : GameTest
         Play(1);
         Cast(3);
         Cmd("tap CubeMonster", 1);
-        GameObject body = Find("CubeMonster/Body");
+        GameObject body = GameObject.Find("CubeMonster/Body");
         Assert.Same(GameManager.Instance.blueGlassMat, body.transform.Find("Ice").GetComponent<MeshRenderer>().material);
         Assert.Same(GameManager.Instance.bounceMat, body.GetComponent<Collider>().material);
-        Assert.True(Find("IceBurst(Clone)") && !Find("BBFireIce(Clone)"));
+        Assert.True(GameObject.Find("IceBurst(Clone)") && !GameObject.Find("BBFireIce(Clone)"));
         Cast(4);
         Cmd("tap CubeMonster", 1);
         Assert.Equal("RedGlass", body.GetComponent<MeshRenderer>().material.name);
         Assert.Same(GameManager.Instance.rectangleGlassObj, body.GetComponent<FractureNix>().instantiateOnBreak);
         Assert.Equal((0, 0, 2), (Pref.bonusCpt[3], Pref.bonusCpt[4], Pref.Nb_useBonus.val));
         Cmd("tap CubeMonster", 3);
-        Assert.True(Find("GlassRectangle(Clone)") && !Find("CubeMonster"));
+        Assert.True(GameObject.Find("GlassRectangle(Clone)") && !GameObject.Find("CubeMonster"));
     }
 
     [Fact]
@@ -150,7 +128,7 @@ public class BonusTests : GameTest
     {
         Play(10);
         Cast(bonus, 4.5f);
-        Assert.True(Find("RectangleBroken(Clone)"));
+        Assert.True(GameObject.Find("RectangleBroken(Clone)"));
     }
 
     [Fact]
@@ -159,26 +137,11 @@ public class BonusTests : GameTest
         Play(4);
         Cast(3);
         Cmd("tap BombBarrel", 1);
-        var bomb = Find("BombBarrel").GetComponent<BBBomb>();
+        var bomb = GameObject.Find("BombBarrel").GetComponent<BBBomb>();
         Assert.Equal((true, 2f), (bomb.isIceBomb, bomb.radius));
         Vector3 at = bomb.transform.position;
         Cmd("tap BombBarrel", 1);
         Assert.Contains(Object.FindObjectsOfType<IceExplosion>(), e => (e.transform.position - at).magnitude < 0.5f);
     }
 
-    [Fact]
-    public void KinematicBodyMovedByItsTransformCarriesTheBodyItTouches()
-    {
-        var lift = Scenes.Go("Lift");
-        lift.AddComponent<BoxCollider>();
-        lift.AddComponent<Rigidbody>().isKinematic = true;
-        var box = Scenes.Go("Box");
-        box.AddComponent<BoxCollider>();
-        box.AddComponent<Rigidbody>().useGravity = false;
-        box.transform.position = new Vector3(0, 1, 0);
-        Host.Run(0.1f);
-        lift.transform.position = new Vector3(0, 0.3f, 0);
-        Host.Run(0.1f);
-        Assert.Equal(0.3f / Host.FrameTime, box.GetComponent<Rigidbody>().velocity.y, 2);
-    }
 }

@@ -12,7 +12,6 @@ public class CutsceneTests : GameTest
     static Transform root;
     static GameObject O(string path) => root.Find(path).gameObject;
     static readonly HashSet<string> heard = new HashSet<string>();
-    static void Menu() { Host.LoadFirst("SceneMenu"); Host.Run(1); }
 
     // Loads the cutscene as a scene's SceneLoader does (through Loading); its timeline starts on the next frame.
     static void Open(string scene, string rootName)
@@ -43,7 +42,8 @@ public class CutsceneTests : GameTest
         Host.Run(10);
         Assert.Equal((ToLoad.game, 0), (BBPlayerPref.Instance.sceneNeedToLoad, LevelsManagerPrefab.Instance.lvToLoad));
         Assert.Equal("Scene loaded: Loading", Log.First(l => l.StartsWith("Scene loaded")));
-        Assert.Contains(Host.ActiveScene, new[] { "Loading", "SceneGame" });
+        Assert.Equal("SceneGame", Host.ActiveScene);
+        Assert.Contains("Scene loaded: SceneGame", Log);
     }
 
     [Theory]
@@ -55,7 +55,8 @@ public class CutsceneTests : GameTest
         At(2);
         Log.Clear();
         Program.Command(skip);
-        Assert.Contains(Log, l => l == "Scene loaded: SceneGame" || l.StartsWith("Error: Scene 'SceneGame'"));
+        Assert.Equal("SceneGame", Host.ActiveScene);
+        Assert.Contains("Scene loaded: SceneGame", Log);
         Assert.DoesNotContain("Scene loaded: Loading", Log);
     }
 

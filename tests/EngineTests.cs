@@ -12,8 +12,7 @@ public class EngineTests : GameTest
     [Fact]
     public void ReloadKeepsFirstManagersAndAwakesTheNewHome()
     {
-        Host.LoadFirst("SceneMenu");
-        Host.Run(1);
+        Menu();
         var kept = new Object[] { BBPlayerPref.Instance, BBAchievments.Instance, DontDestroyForManagersRoot.main };
         SceneManager.LoadScene("SceneMenu");
         Host.Run(1);
@@ -28,8 +27,7 @@ public class EngineTests : GameTest
     [Fact]
     public void ButtonWaitsForClickSoundAndTheCoroutineNamedCheckButtonState()
     {
-        Host.LoadFirst("SceneMenu");
-        Host.Run(1);
+        Menu();
         int Clicks() => Log.Count(l => l == "track: Home/AppOfTheDay/Click");
         Program.Command("press HomeManager GameService_TryToConnect"); // starts check_buttonState (0.5 s)
         Host.Run(0.25f);

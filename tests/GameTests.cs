@@ -7,25 +7,6 @@ using Xunit;
 [Collection("Game")]
 public class GameTests : GameTest
 {
-    // Plays level n (1-based) from home through the level selector, the levels before it (and the first) won; skips the intro.
-    static void Play(int n, bool skip = true)
-    {
-        for (int l = 0; l < System.Math.Max(n - 1, 1); l++) PlayerPrefs.SetInt("starPerLevel" + l, 1);
-        PlayerPrefs.SetInt("LevelTutoLocker4", 1);
-        Host.LoadFirst("SceneMenu");
-        Host.Run(1);
-        Cmd("press HomeManager launchPlay", 1);
-        Cmd("tap Level" + n.ToString("D3") + "(Clone)", 1);
-        Assert.Equal(("SceneGame", n - 1), (Host.ActiveScene, LevelsManagerPrefab.Instance.lvToLoad));
-        if (skip) Cmd("key Escape", 0.5f);
-    }
-
-    static void Cmd(string line, float wait = 0)
-    {
-        Program.Command(line);
-        Host.Run(wait);
-    }
-
     // Wins level 1 (two cages) by knocking its monster off the world.
     static void Win1()
     {
@@ -34,9 +15,6 @@ public class GameTests : GameTest
         Assert.Equal("WinPanel", Page);
     }
 
-    static GameObject Find(string name) => GameObject.Find(name);
-    static string Page => GameManager.Instance.UIServ._currentPage;
-    static bool Shown(string page) => GameManager.Instance.UIServ.GetComponentsInChildren<CPanelNix>().Any(p => p.name == page);
     static Transform[] MonsterIcons => GameManager.Instance.MonsterPanel.Cast<Transform>().ToArray();
     static string[] Icons => MonsterIcons.Select(i => i.GetComponentInChildren<Text>(true).text).ToArray();
     static bool Playing(string clip) => SoundEventManager.I.Playing().Contains(clip);
@@ -49,7 +27,7 @@ public class GameTests : GameTest
         Assert.Equal(("SkipIntro", "Level : 3"), (Page, GameManager.Instance.LvDisplay.text));
         Assert.Equal(new[] { "x1", "x1", "x1" }, Icons);
         Assert.Equal(new[] { "Cube", "Triangle", "Baril" }, MonsterIcons.Select(i => i.GetComponentInChildren<Image>(true).sprite.name));
-        Cmd("key Escape", 0.5f);
+        Cmd("key Escape");
         Assert.Equal("GameUI", Page);
         Assert.Equal(new Vector3(0, 7, -12), Camera.main.transform.position);
     }
@@ -58,10 +36,10 @@ public class GameTests : GameTest
     public void IntroEndsByItselfOrByItsPageWhichATapPresses()
     {
         Play(1, false);
-        Cmd("press GameManager SkipIntro", 0.5f);
+        Cmd("press GameManager SkipIntro");
         Assert.Equal("GameUI", Page);
         Play(1, false);
-        Cmd("tap 600 300", 0.5f);
+        Cmd("tap 600 300");
         Assert.Equal(("GameUI", 0), (Page, Shots));
         Play(1, false);
         Host.Run(4);
@@ -72,35 +50,35 @@ public class GameTests : GameTest
     public void TapFiresABubbleThatHitsAndFrightensTheMonster()
     {
         Play(1);
-        Transform brow = Find("CubeMonster/Body/BBEyeLeft/BBSourcil").transform;
+        Transform brow = GameObject.Find("CubeMonster/Body/BBEyeLeft/BBSourcil").transform;
         Cmd("tap CubeMonster", 0.7f);
         Assert.True(Playing("punch"));
         Assert.Equal(180 + 61, brow.localEulerAngles.z, 2);
-        Assert.True(Find("BBFire(Clone)/BBBody").GetComponent<Rigidbody>().useGravity);
+        Assert.True(GameObject.Find("BBFire(Clone)/BBBody").GetComponent<Rigidbody>().useGravity);
     }
 
     [Fact]
     public void FirstShotLetsTheLevelMove()
     {
         Play(1);
-        var body = Find("CubeMonster/Body").GetComponent<Rigidbody>();
+        var body = GameObject.Find("CubeMonster/Body").GetComponent<Rigidbody>();
         Assert.True(body.isKinematic && body.GetComponent<Collider>().isTrigger);
         Cmd("tap 100 700", 1);
         Assert.False(body.isKinematic || body.GetComponent<Collider>().isTrigger);
         Assert.Equal(1f, body.transform.position.y, 2);
-        Assert.True(Find("CageWood/BubbleBlastInCage/BBBodyInCage").GetComponent<Collider>().isTrigger);
+        Assert.True(GameObject.Find("CageWood/BubbleBlastInCage/BBBodyInCage").GetComponent<Collider>().isTrigger);
     }
 
     [Fact]
     public void NoShotOnATapTakenByTheUIWhilePausedOrOnceTheLevelEnds()
     {
         Play(1);
-        Cmd("press GameManager tapOnUI");
+        Cmd("press GameManager tapOnUI", 0);
         Cmd("tap 100 700", 0.1f);
-        Cmd("press GameManager callAPanel Pause", 0.5f);
+        Cmd("press GameManager callAPanel Pause");
         Cmd("tap 100 700", 0.1f);
         Assert.Equal(0, Shots);
-        Cmd("key Escape", 0.5f);
+        Cmd("key Escape");
         Cmd("tap 100 700", 0.1f);
         Assert.Equal(1, Shots);
         Camera.main.GetComponent<MainGameCamera>().UpdateState = 3;
@@ -124,11 +102,11 @@ public class GameTests : GameTest
         Play(10);
         Cmd("tap RectangleMonster", 0.7f);
         Assert.True(Playing("glassbreak") && Playing("bottlebreak"));
-        Assert.True(Find("RectangleBroken(Clone)"));
+        Assert.True(GameObject.Find("RectangleBroken(Clone)"));
         Host.Run(1);
         Assert.Equal(new[] { "x0" }, Icons);
         Host.Run(1);
-        Assert.False(Find("RectangleMonster"));
+        Assert.False(GameObject.Find("RectangleMonster"));
     }
 
     [Fact]
@@ -136,10 +114,10 @@ public class GameTests : GameTest
     {
         Play(4);
         Cmd("tap BombBarrel", 0.6f);
-        Assert.False(Find("BombBarrel"));
+        Assert.False(GameObject.Find("BombBarrel"));
         Assert.True(Playing("explosion"));
         Assert.Equal(1, BBAchievments.Instance.explosion.val);
-        Assert.True(Find("BarilMonster/Body").GetComponent<Rigidbody>().velocity.y > 2);
+        Assert.True(GameObject.Find("BarilMonster/Body").GetComponent<Rigidbody>().velocity.y > 2);
         Host.Run(15);
         Assert.Equal("WinPanel", Page);
     }
@@ -150,7 +128,7 @@ public class GameTests : GameTest
         Play(1);
         Cmd("tap CubeMonster", 4);
         Assert.Equal(new[] { "x1" }, Icons);
-        Assert.True(Find("CubeMonster/Body").transform.position.y < -10);
+        Assert.True(GameObject.Find("CubeMonster/Body").transform.position.y < -10);
         Host.Run(6);
         Assert.Equal(new[] { "x0" }, Icons);
         Assert.True(MonsterIcons[0].Find("Image/Cross").gameObject.activeSelf);
@@ -174,14 +152,14 @@ public class GameTests : GameTest
         Assert.True(Object.FindObjectsOfType<BBGreenInCage>().All(f => f.IamFree && f.transform.parent.name == "World01"));
         Assert.Equal((200, 2, false), (BBPlayerPref.Instance.Coins.val, BBPlayerPref.Instance.starPerLevel[0], LevelsManagerPrefab.Instance.LevelList[1].isLocked));
         Host.Run(2);
-        Assert.Equal("+ 200", Find("CoinsReward").GetComponent<Text>().text);
+        Assert.Equal("+ 200", GameObject.Find("CoinsReward").GetComponent<Text>().text);
     }
 
     [Fact]
     public void LastLevelOfAWorldCountsItsAchievement()
     {
         Play(20);
-        Cmd("tap BarilMonster", 0.5f);
+        Cmd("tap BarilMonster");
         Cmd("tap CubeMonster", 15);
         Assert.Equal("WinPanel", Page);
         Assert.Equal((1, 3), (BBAchievments.Instance.world1.val, BBPlayerPref.Instance.starPerLevel[19]));
@@ -193,23 +171,23 @@ public class GameTests : GameTest
     public void PauseStopsTimeAndThePagesGoAsCallReturnSays()
     {
         Play(1);
-        Cmd("key Escape", 0.5f);
+        Cmd("key Escape");
         Assert.Equal(("Pause", 0f), (Page, Time.timeScale));
-        Cmd("key Escape", 0.5f);
+        Cmd("key Escape");
         Assert.Equal(("GameUI", 1f), (Page, Time.timeScale));
-        Cmd("pause", 0.5f);
-        Cmd("resume", 0.5f);
+        Cmd("pause");
+        Cmd("resume");
         Assert.Equal(("Pause", 0f), (Page, Time.timeScale));
-        Cmd("press GameManager callReturn", 0.5f);
-        Cmd("press GameManager showConfirmRetry", 0.5f);
+        Cmd("press GameManager callReturn");
+        Cmd("press GameManager showConfirmRetry");
         Assert.Equal(("ConfirmRetry", 0f), (Page, Time.timeScale));
-        Cmd("key Escape", 0.5f);
-        Cmd("press GameManager showConfirmRetry", 0.5f);
-        Cmd("tap CubeMonster", 0.5f);
+        Cmd("key Escape");
+        Cmd("press GameManager showConfirmRetry");
+        Cmd("tap CubeMonster");
         Cmd("press GameManager retryLevel", 1);
         Assert.Equal(("SceneGame", 0, "SkipIntro", 1f, 0), (Host.ActiveScene, LevelsManagerPrefab.Instance.lvToLoad, Page, Time.timeScale, Shots));
-        Cmd("key Escape", 0.5f);
-        Cmd("key Escape", 0.5f);
+        Cmd("key Escape");
+        Cmd("key Escape");
         Cmd("press SceneLoader letsLoadScene LevelSelector 1", 1);
         Assert.Equal("LevelSelector 1", Host.ActiveScene);
     }
@@ -251,7 +229,7 @@ public class GameTests : GameTest
         Assert.False(Shown("Ask4Rate") || PluginUtils.shared.ask4Rate_never.val);
         PlayerPrefs.SetInt("Ask4RateCpt", 10);
         Win1();
-        Find("Toggle").GetComponent<Toggle>().isOn = true;
+        GameObject.Find("Toggle").GetComponent<Toggle>().isOn = true;
         Cmd("key Escape", 1);
         Assert.Contains("PluginUtils: Ask4RateNo", Log);
         Assert.True(PluginUtils.shared.ask4Rate_never.val);
@@ -264,8 +242,7 @@ public class GameTests : GameTest
     {
         Win1();
         Host.Reset();
-        Host.LoadFirst("SceneMenu");
-        Host.Run(1);
+        Menu();
         Assert.Contains("coins: 200, stars: 2", Program.Show());
         Cmd("press HomeManager launchPlay", 1);
         Cmd("tap Level002(Clone)", 1);
@@ -286,19 +263,18 @@ public class GameTests : GameTest
     {
         Play(11);
         Cmd("tap 100 700", 10);
-        Assert.InRange(Find("World03/WoodLog").transform.position.y, -8, 0);
+        Assert.InRange(GameObject.Find("World03/WoodLog").transform.position.y, -8, 0);
         PlayerPrefs.SetInt("allLevelsUnlock", 1);
         Play(21);
         Cmd("tap 100 700", 3);
-        Assert.Equal(-9, Find("CageWood").transform.position.x, 2);
+        Assert.Equal(-9, GameObject.Find("CageWood").transform.position.x, 2);
     }
 
     [Fact]
     public void LevelSelectorWaterSplashesWhatFallsIn()
     {
         PlayerPrefs.SetInt("starPerLevel0", 1);
-        Host.LoadFirst("SceneMenu");
-        Host.Run(1);
+        Menu();
         Cmd("press HomeManager launchPlay", 1);
         var water = new GameObject("Water").AddComponent<LevelSelectorSplash>();
         water.gameObject.AddComponent<BoxCollider>().isTrigger = true;
@@ -309,6 +285,6 @@ public class GameTests : GameTest
         drop.AddComponent<Rigidbody>();
         drop.transform.position = new Vector3(0, 3, 0);
         Host.Run(1);
-        Assert.True(Find("ScrollView/Content/Splash(Clone)") && Playing("plouf"));
+        Assert.True(GameObject.Find("ScrollView/Content/Splash(Clone)") && Playing("plouf"));
     }
 }

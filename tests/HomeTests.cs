@@ -13,14 +13,11 @@ using ToLoad = BBPlayerPref.enumSceneToLoad;
 [Collection("Game")]
 public class HomeTests : GameTest
 {
-    static string Unlock => PluginScript.Instance.listInApp[0].identifier;
-    static void Menu() { Host.LoadFirst("SceneMenu"); Host.Run(1); }
     static void Restart() { Host.Reset(); Menu(); }
     static void Press(string call) { Program.Command("press HomeManager " + call); Host.Run(1.1f); }
     static void Back() { Host.Key(KeyCode.Escape); Host.Run(1); }
-    static string Page => HomeManager.Instance.UIServ._currentPage;
     static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
-    static bool Shown(string name) => GameObject.Find(name) != null;
+    static bool Found(string name) => GameObject.Find(name) != null;
     static CollectionEventManager Plugin => Object.FindObjectOfType<CollectionEventManager>();
     static byte[] Block(int max, int coins, int buys, int uses, int bonus) =>
         new[] { max, coins, buys, uses, 8 }.Concat(Enumerable.Repeat(bonus, 8)).SelectMany(BitConverter.GetBytes).ToArray();
@@ -65,7 +62,7 @@ public class HomeTests : GameTest
         Back();
         Assert.Equal("Home", Page);
         Press("callAPage GameService");
-        Assert.True(Shown("AchievementsButton") && !Shown("PlayText"));
+        Assert.True(Found("AchievementsButton") && !Found("PlayText"));
         Back();
         Assert.Contains("pages: Home (over: )", Program.Show());
     }
@@ -75,16 +72,16 @@ public class HomeTests : GameTest
     {
         Menu();
         Press("callAPage Settings");
-        Assert.False(Shown("SoundCross") || Shown("MusicCross"));
+        Assert.False(Found("SoundCross") || Found("MusicCross"));
         Press("SwitchSoundActiveValue");
         Press("SwitchMusicActiveValue");
-        Assert.True(Shown("SoundCross") && Shown("MusicCross"));
+        Assert.True(Found("SoundCross") && Found("MusicCross"));
         Restart();
         Assert.False(BBPlayerPref.Instance.Sound.val || BBPlayerPref.Instance.Music.val);
         Press("callAPage Settings");
-        Assert.True(Shown("SoundCross") && Shown("MusicCross"));
+        Assert.True(Found("SoundCross") && Found("MusicCross"));
         Press("SwitchSoundActiveValue");
-        Assert.True(BBPlayerPref.Instance.Sound.val && !Shown("SoundCross") && Shown("MusicCross"));
+        Assert.True(BBPlayerPref.Instance.Sound.val && !Found("SoundCross") && Found("MusicCross"));
     }
 
     [Fact]
@@ -100,7 +97,7 @@ public class HomeTests : GameTest
         Press("launchPlay");
         Assert.Equal(ToLoad.levelSelector, BBPlayerPref.Instance.sceneNeedToLoad);
         Assert.Contains("Scene loaded: Loading", Log);
-        Assert.Contains(Log, l => l == "Scene loaded: LevelSelector 1" || l.StartsWith("Error: Scene 'LevelSelector 1'"));
+        Assert.Contains("Scene loaded: LevelSelector 1", Log);
     }
 
     [Fact]
@@ -220,9 +217,9 @@ public class HomeTests : GameTest
         Menu();
         var h = Plugin;
         var app = PluginScript.Instance.listInApp[0];
-        h.Inapp_onProductDetails(new() { new() { productId = Unlock, price = "2,49 €" } });
+        h.Inapp_onProductDetails(new() { new() { productId = UnlockId, price = "2,49 €" } });
         Assert.Equal("2,49 €", app.price);
-        Inapp.PurchaseDetails P(bool verified, string state) => new() { verified = verified, productId = Unlock, purchaseState = state, purchaseToken = "tok" };
+        Inapp.PurchaseDetails P(bool verified, string state) => new() { verified = verified, productId = UnlockId, purchaseState = state, purchaseToken = "tok" };
         app.consumable = true;
         h.Inapp_onPurchase(P(false, "1")); // verified == testInapp: ignored
         h.Inapp_onPurchaseDetails(new() { P(true, "0"), P(true, "2") });
@@ -231,7 +228,7 @@ public class HomeTests : GameTest
         Assert.True(app.paid);
         Assert.Single(Log, "Inapp: consumePurchase tok");
         Assert.False(BBPlayerPref.Instance.allLevelsUnlock.val); // the home acts on restores only
-        PluginScript.Instance.transaction(true, PluginProps.InAppType.InAppRestored, Unlock);
+        PluginScript.Instance.transaction(true, PluginProps.InAppType.InAppRestored, UnlockId);
         Assert.True(BBPlayerPref.Instance.allLevelsUnlock.val && BBPlayerPref.Instance.pref_buyInApp.val);
         Assert.Equal(("Alert", "Purchase restored."), (Page, Text("AlertText")));
     }

@@ -1,7 +1,4 @@
-using System;
-using System.Collections;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -10,14 +7,11 @@ using Xunit;
 [Collection("Game")]
 public class LevelTests : GameTest
 {
-    static string UnlockId => PluginScript.Instance.listInApp[0].identifier;
-
     // Opens the level selector from home, with these levels (0-based) already won.
     static void OpenSelector(params int[] won)
     {
         foreach (int l in won) PlayerPrefs.SetInt("starPerLevel" + l, 1);
-        Host.LoadFirst("SceneMenu");
-        Host.Run(1);
+        Menu();
         Program.Command("press HomeManager launchPlay");
         Host.Run(1);
         Assert.Equal("LevelSelector 1", Host.ActiveScene);
@@ -27,27 +21,6 @@ public class LevelTests : GameTest
         .Single(o => o.name == "Level" + level.ToString("D3") + "(Clone)");
 
     static float ScreenX(Transform t) => Camera.main.WorldToScreenPoint(t.position).x;
-
-    // A stand-in "SceneGame"/"SceneTuto" holding the prefabs the levels name; removed again after the test body.
-    static void WithLevelScene(string scene, Action body)
-    {
-        Host.Register(scene, () =>
-        {
-            var monsters = new[] { "CubeMonster", "RectangleMonster", "TriangleMonster", "BarilMonster" }.Select(n =>
-            {
-                var m = Host.Prefab(new GameObject(n)).AddComponent<BBMonster>();
-                m.body = Scenes.Go("Body", m.transform);
-                return m.gameObject;
-            });
-            LevelsManagerPrefab.Instance.prefabs = monsters.Concat(new[] { "World01", "CageWood" }.Select(n => Host.Prefab(new GameObject(n)))).ToArray();
-        });
-        try { body(); }
-        finally
-        {
-            var scenes = (IDictionary)typeof(Host).Assembly.GetType("UnityEngine.Engine").GetField("scenes", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            scenes.Remove(scene);
-        }
-    }
 
     [Fact]
     public void MapOpensOnTheWorldOfTheFirstLevelWithoutStarShowingTheWorldsInView()
@@ -113,7 +86,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void TapOnAPlayableLevelLoadsItThroughLoadingBuilt() => WithLevelScene("SceneGame", () =>
+    public void TapOnAPlayableLevelLoadsItThroughLoadingBuilt()
     {
         OpenSelector(0, 1);
         Program.Command("tap Level003(Clone)");
@@ -125,7 +98,7 @@ public class LevelTests : GameTest
         Assert.Equal((new Vector3(-4, 2, 8), BBMonster.enumHatType.White), (m.transform.position, m.GetComponent<BBMonster>().hatType));
         Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<BBMonster>().Length);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == "CageWood");
-    });
+    }
 
     [Fact]
     public void TapOnALockedLevelIsRefused()
@@ -138,7 +111,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void TutorialNotDoneIsPlayedInSceneTutoFromItsTutorialFile() => WithLevelScene("SceneTuto", () =>
+    public void TutorialNotDoneIsPlayedInSceneTutoFromItsTutorialFile()
     {
         OpenSelector(0);
         Program.Command("tap Level002(Clone)");
@@ -146,7 +119,7 @@ public class LevelTests : GameTest
         Assert.Equal(("SceneTuto", 1, true), (Host.ActiveScene, LevelsManagerPrefab.Instance.lvToLoad, LevelsManagerPrefab.Instance.isTuto));
         var m = Assert.Single(UnityEngine.Object.FindObjectsOfType<BBMonster>());
         Assert.Equal(("TriangleMonster", true), (m.name, m.isTutoTarget));
-    });
+    }
 
     [Fact]
     public void TutorialDoneIsPlayedInSceneGame()
@@ -270,8 +243,7 @@ public class LevelTests : GameTest
     public void LoadingManagerLoadLevelGoesThroughLoadingKeepingTheLevels()
     {
         PlayerPrefs.SetInt("starPerLevel0", 1);
-        Host.LoadFirst("SceneMenu");
-        Host.Run(1);
+        Menu();
         var lm = LevelsManagerPrefab.Instance;
         LoadingManager.LoadLevel(LoadingManager.enumSceneToLoad.LevelSelector);
         Host.Frame();

@@ -8,10 +8,13 @@ public class StartTests : GameTest
     [Fact]
     public void MainShowsTheMenuAndQuits()
     {
+        TextWriter stdout = Console.Out;
+        TextReader stdin = Console.In;
         var output = new StringWriter();
         Console.SetOut(output);
         Console.SetIn(new StringReader("show\nquit\n"));
-        Assert.Equal(0, Program.Main(new string[0]));
+        try { Assert.Equal(0, Program.Main(new string[0])); }
+        finally { Console.SetOut(stdout); Console.SetIn(stdin); }
         string s = output.ToString();
         Assert.Contains("Scene loaded: SceneMenu\n", s);
         Assert.Contains("track: Home/GPGS/LogIn\n", s);

@@ -5,24 +5,15 @@ using Xunit;
 [Collection("Game")]
 public class TutoTests : GameTest
 {
-    static void Cmd(string line, float wait = 0)
-    {
-        Program.Command(line);
-        Host.Run(wait);
-    }
-
-    static string Page => GameManager.Instance.UIServ._currentPage;
-
     // Opens level 2 (tutorial 4, shown as tutorial 1) from home, level 1 won, and skips the intro.
     static void PlayTutorial()
     {
         PlayerPrefs.SetInt("starPerLevel0", 1);
-        Host.LoadFirst("SceneMenu");
-        Host.Run(1);
+        Menu();
         Cmd("press HomeManager launchPlay", 1);
         Cmd("tap Level002(Clone)", 1);
         Assert.Equal(("SceneTuto", "Tutorial: 1"), (Host.ActiveScene, GameManager.Instance.LvDisplay.text));
-        Cmd("key Escape", 0.5f);
+        Cmd("key Escape");
     }
 
     [Fact]
@@ -30,9 +21,9 @@ public class TutoTests : GameTest
     {
         PlayTutorial();
         GameObject img1 = GameObject.Find("TutoPannel").transform.Find("Img1").gameObject;
-        Cmd("press GameManager TutoPannelBtnNext", 0.5f);
+        Cmd("press GameManager TutoPannelBtnNext");
         Assert.Equal(("TutoPannel", false), (Page, img1.activeSelf));
-        Cmd("key Escape", 0.5f);
+        Cmd("key Escape");
         Assert.Equal("GameUI", Page);
         Assert.Equal("TriangleMonster", Object.FindObjectOfType<CibleForTuto>().transform.parent.name);
         int bonus = (int)TutoManager.Instance.BonusToTest;
@@ -52,9 +43,9 @@ public class TutoTests : GameTest
         PlayTutorial();
         Cmd("press GameManager retryThisTutoLevel", 2);
         Assert.Equal(("SceneTuto", 1, true), (Host.ActiveScene, LevelsManagerPrefab.Instance.lvToLoad, LevelsManagerPrefab.Instance.isTuto));
-        Cmd("key Escape", 0.5f);
-        Cmd("key Escape", 0.5f);
-        Cmd("key Escape", 0.5f);
+        Cmd("key Escape");
+        Cmd("key Escape");
+        Cmd("key Escape");
         Cmd("tap TriangleMonster", 15);
         Assert.Equal(("WinPanel", 5), (Page, BBPlayerPref.Instance.bonusCpt[3]));
     }

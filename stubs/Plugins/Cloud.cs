@@ -1,5 +1,6 @@
 // Stand-in for the maker's cloud-save plugin: one block filled from the DataBehaviours, kept through AndroidPlugin.GameServices.AppState, synced back on load.
 using System;
+using System.Linq;
 using UnityEngine;
 
 public class Cloud : MonoBehaviour
@@ -32,31 +33,25 @@ public class Cloud : MonoBehaviour
 		AndroidPlugin.GameServices.AppState.load(0);
 	}
 
+	int[] Lengths() { return Array.ConvertAll(datas, d => d.length()); }
+
 	void save()
 	{
 		if (syncing) return;
-		int size = 0;
-		foreach (var d in datas) size += d.length();
-		byte[] block = new byte[size];
-		int start = 0;
-		foreach (var d in datas) {
-			d.fill(block, start);
-			start += d.length();
-		}
+		int[] l = Lengths();
+		byte[] block = new byte[l.Sum()];
+		for (int k = 0, start = 0; k < datas.Length; start += l[k++])
+			datas[k].fill(block, start);
 		AndroidPlugin.GameServices.AppState.updateImmediate(0, block);
 	}
 
 	void sync(byte[] data)
 	{
-		int size = 0;
-		foreach (var d in datas) size += d.length();
-		if (data == null || data.Length < size) return;
+		int[] l = Lengths();
+		if (data == null || data.Length < l.Sum()) return;
 		syncing = true;
-		int start = 0;
-		foreach (var d in datas) {
-			d.sync(data, start, d.length(), DataVersion.Current);
-			start += d.length();
-		}
+		for (int k = 0, start = 0; k < datas.Length; start += l[k++])
+			datas[k].sync(data, start, l[k], DataVersion.Current);
 		syncing = false;
 	}
 

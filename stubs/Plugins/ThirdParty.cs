@@ -1,24 +1,12 @@
 // Stand-in for the third-party assets the scripts use: the FastPool pool manager, the CShake camera shake, and the DoNotSerialize attribute.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class FastPoolManager
 {
-	static Dictionary<GameObject, FastPool> pools = new Dictionary<GameObject, FastPool>();
-
-	public static FastPool GetPool(Component prefab, bool createIfNotExists = true)
-	{
-		return GetPool(prefab.gameObject, createIfNotExists);
-	}
-
-	public static FastPool GetPool(GameObject prefab, bool createIfNotExists = true)
-	{
-		FastPool pool;
-		if (!pools.TryGetValue(prefab, out pool) && createIfNotExists)
-			pools[prefab] = pool = new FastPool(prefab);
-		return pool;
-	}
+	// No caller passes false, and a pool holds only its prefab: each call hands a new one.
+	public static FastPool GetPool(Component prefab, bool createIfNotExists = true) { return new FastPool(prefab.gameObject); }
+	public static FastPool GetPool(GameObject prefab, bool createIfNotExists = true) { return new FastPool(prefab); }
 }
 
 public class FastPool
@@ -49,7 +37,7 @@ namespace Thinksquirrel.CShake
 {
 	public class CameraShake : MonoBehaviour
 	{
-		public enum ShakeType { CameraMatrix, LocalPosition }
+		public enum ShakeType { CameraMatrix }
 
 		public void Shake(ShakeType shakeType, int numberOfShakes, Vector3 shakeAmount, Vector3 rotationAmount, float distance, float speed, float decay, float uiShakeModifier, bool multiplyByTimeScale)
 		{

@@ -89,14 +89,6 @@ namespace UnityEngine
         }
         public void StopCoroutine(string methodName) => Engine.Stop(c => c.owner == this && c.name == methodName);
         public void StopCoroutine(Coroutine routine) => Engine.Stop(c => c == routine);
-        public void StopAllCoroutines() => Engine.Stop(c => c.owner == this);
-        public void Invoke(string methodName, float time) => StartCoroutine(InvokeLater(methodName, time));
-        IEnumerator InvokeLater(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Engine.Call(this, methodName);
-        }
-        public static void print(object message) => Debug.Log(message);
     }
 
     public sealed class GameObject : Object
@@ -120,7 +112,6 @@ namespace UnityEngine
         public bool activeInHierarchy => selfActive && (tr.parent == null || tr.parent.gameObject.activeInHierarchy);
         public bool active { get => activeInHierarchy; set => SetActive(value); }
         internal bool IsAsset => tr.root.gameObject.assetRoot;
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -235,7 +226,6 @@ namespace UnityEngine
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p) => Div(Quaternion.Inverse(rotation) * (p - position), lossyScale);
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
         static Vector3 Div(Vector3 v, Vector3 s) => new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
 
         public Transform parent { get => par; set => SetParent(value); }
@@ -294,7 +284,6 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = value; }
         public Rect rect => new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y);
     }
 
@@ -321,7 +310,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
@@ -341,10 +329,6 @@ namespace UnityEngine
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
-        public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
-        public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
-        public static bool GetButtonDown(string buttonName) => buttonName == "Fire1" && mouseDown;
         public static bool GetButtonUp(string buttonName) => buttonName == "Fire1" && mouseUp;
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
     }
@@ -353,7 +337,6 @@ namespace UnityEngine
     {
         public static bool isPlaying => true;
         public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-        public static string persistentDataPath => Path.GetDirectoryName(Path.GetFullPath(Host.PrefsPath));
         public static SystemLanguage systemLanguage => SystemLanguage.English;
         public static void Quit() { Debug.Log("Application.Quit"); Host.QuitRequested = true; }
         [Obsolete] public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
@@ -364,7 +347,6 @@ namespace UnityEngine
         public static void Log(object message) => Host.Write(message?.ToString());
         public static void LogWarning(object message) => Host.Write("Warning: " + message);
         public static void LogError(object message) => Host.Write("Error: " + message);
-        public static void LogException(Exception e) => Host.Write("Exception: " + e);
     }
 
     public static class PlayerPrefs
@@ -386,15 +368,10 @@ namespace UnityEngine
             }
         }
         internal static void Forget() => data = null;
-        public static bool HasKey(string key) => Data.ContainsKey(key);
-        public static void DeleteKey(string key) => Data.Remove(key);
-        public static void DeleteAll() => Data.Clear();
         public static void SetString(string key, string value) => Data[key] = value;
         public static void SetInt(string key, int value) => Data[key] = value.ToString();
-        public static void SetFloat(string key, float value) => Data[key] = value.ToString("R");
         public static string GetString(string key, string defaultValue = "") => Data.TryGetValue(key, out string v) ? v : defaultValue;
         public static int GetInt(string key, int defaultValue = 0) => Data.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => Data.TryGetValue(key, out string v) && float.TryParse(v, out float f) ? f : defaultValue;
         public static void Save() => File.WriteAllLines(Host.PrefsPath, Data.Select(p => Uri.EscapeDataString(p.Key) + "=" + Uri.EscapeDataString(p.Value)));
     }
 
@@ -698,7 +675,6 @@ namespace UnityEngine
         {
             if (input.Count > 0) input.Dequeue()();
             float dt = Host.FrameTime;
-            Time.unscaledDeltaTime = dt;
             Time.unscaledTime += dt;
             Time.realtimeSinceStartup += dt;
             Time.deltaTime = dt * Time.timeScale;
@@ -733,8 +709,9 @@ namespace UnityEngine
             Input.down.Clear();
             Input.mouseDown = Input.mouseUp = false;
             if (input.Count == 0) Input.mouseHeld = false;
-            foreach (var d in destroyQueue.ToArray())
-                if (d.at <= Time.time) { destroyQueue.Remove(d); DestroyNow(d.obj); }
+            var due = destroyQueue.Where(d => d.at <= Time.time).ToArray();
+            destroyQueue.RemoveAll(d => d.at <= Time.time);
+            foreach (var d in due) DestroyNow(d.obj);
             if (pending != null)
             {
                 string scene = pending;

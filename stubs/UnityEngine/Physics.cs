@@ -4,14 +4,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { Force = 0, Impulse = 1 }
 
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotation = 112
 	}
 
 	public struct Bounds
@@ -19,21 +17,8 @@ namespace UnityEngine
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
 		public Vector3 center { get; set; }
 		public Vector3 extents { get; set; }
-		public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
-
-		public bool Contains(Vector3 point)
-		{
-			Vector3 a = min, b = max;
-			return point.x >= a.x && point.x <= b.x && point.y >= a.y && point.y <= b.y && point.z >= a.z && point.z <= b.z;
-		}
-
-		public bool Intersects(Bounds bounds)
-		{
-			Vector3 a = min, b = max, c = bounds.min, d = bounds.max;
-			return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
-		}
 
 		public Vector3 ClosestPoint(Vector3 point)
 		{
@@ -47,16 +32,13 @@ namespace UnityEngine
 	public class PhysicMaterial : Object
 	{
 		public float bounciness { get; set; }
-		public float dynamicFriction { get; set; } = 0.6f;
-		public float staticFriction { get; set; } = 0.6f;
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
-		public PhysicMaterial sharedMaterial { get; set; }
-		public PhysicMaterial material { get { return sharedMaterial; } set { sharedMaterial = value; } }
+		public PhysicMaterial material { get; set; }
 		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 		public Bounds bounds { get { return WorldBounds(); } }
 
@@ -99,21 +81,16 @@ namespace UnityEngine
 	public class MeshCollider : Collider
 	{
 		public bool convex { get; set; }
-		public Mesh sharedMesh { get; set; }
 		internal override Bounds WorldBounds() { return Box(Vector3.zero, Vector3.one * 0.5f); }
 	}
 
 	public class Rigidbody : Component
 	{
-		bool sleeping;
 		public Vector3 velocity { get; set; }
-		public Vector3 angularVelocity { get; set; }
 		public float mass { get; set; } = 1f;
 		public float drag { get; set; }
-		public float angularDrag { get; set; } = 0.05f;
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
-		public bool detectCollisions { get; set; } = true;
 		public RigidbodyConstraints constraints { get; set; }
 		public bool freezeRotation
 		{
@@ -122,10 +99,7 @@ namespace UnityEngine
 		}
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 
-		public void MovePosition(Vector3 position) { transform.position = position; }
-		public void WakeUp() { sleeping = false; }
-		public void Sleep() { sleeping = true; }
-		public bool IsSleeping() { return sleeping; }
+		public void WakeUp() { }
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
@@ -133,7 +107,6 @@ namespace UnityEngine
 			switch (mode)
 			{
 				case ForceMode.Force: force = force / mass * Time.fixedDeltaTime; break;
-				case ForceMode.Acceleration: force = force * Time.fixedDeltaTime; break;
 				case ForceMode.Impulse: force = force / mass; break;
 			}
 			Vector3 v = velocity + force;
@@ -141,7 +114,6 @@ namespace UnityEngine
 			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
 			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
 			velocity = v;
-			sleeping = false;
 		}
 
 		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
@@ -168,19 +140,12 @@ namespace UnityEngine
 	public class ConstantForce : Behaviour
 	{
 		public Vector3 force { get; set; }
-		public Vector3 relativeForce { get; set; }
 	}
 
 	public struct ContactPoint
 	{
-		internal ContactPoint(Vector3 point, Vector3 normal, Collider thisCollider, Collider otherCollider)
-		{
-			this.point = point; this.normal = normal; this.thisCollider = thisCollider; this.otherCollider = otherCollider;
-		}
+		internal ContactPoint(Vector3 point) { this.point = point; }
 		public Vector3 point { get; }
-		public Vector3 normal { get; }
-		public Collider thisCollider { get; }
-		public Collider otherCollider { get; }
 	}
 
 	public class Collision
@@ -204,7 +169,6 @@ namespace UnityEngine
 		public Transform transform { get { Rigidbody r = rigidbody; return r != null ? r.transform : m_Collider != null ? m_Collider.transform : null; } }
 		public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
 		public Vector3 point { get; set; }
-		public float distance { get; set; }
 	}
 
 	public class Physics
@@ -214,7 +178,7 @@ namespace UnityEngine
 		static IEnumerable<Collider> Colliders(int layerMask)
 		{
 			foreach (Collider c in Object.FindObjectsOfType<Collider>())
-				if (c.enabled && c.gameObject.activeInHierarchy && (layerMask & (1 << c.gameObject.layer)) != 0) yield return c;
+				if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0) yield return c;
 		}
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1)
@@ -223,12 +187,6 @@ namespace UnityEngine
 			foreach (Collider c in Colliders(layerMask))
 				if (c.bounds.SqrDistance(position) <= radius * radius) found.Add(c);
 			return found.ToArray();
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = -5)
-		{
-			RaycastHit hit;
-			return Raycast(new Ray(origin, direction), out hit, maxDistance, layerMask);
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = -5)
@@ -243,7 +201,7 @@ namespace UnityEngine
 				if (Enter(c.bounds, o, d, out t) && t <= best)
 				{
 					best = t; any = true;
-					hitInfo = new RaycastHit { m_Collider = c, point = o + d * t, distance = t };
+					hitInfo = new RaycastHit { m_Collider = c, point = o + d * t };
 				}
 			}
 			return any;

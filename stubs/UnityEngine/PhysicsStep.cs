@@ -19,30 +19,32 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			float dt = Time.fixedDeltaTime;
-			Collider[] all = Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToArray();
-			Collider[] walls = all.Where(c => !c.isTrigger && !Moves(c.attachedRigidbody)).ToArray();
-			Bounds[] wb = walls.Select(c => c.bounds).ToArray();
-			Carry(all);
+			Component[] found = Object.FindObjectsOfType<Component>();
+			Collider[] all = found.OfType<Collider>().Where(c => c.enabled).ToArray();
+			Rigidbody[] body = all.Select(c => c.attachedRigidbody).ToArray();
+			int[] solid = Enumerable.Range(0, all.Length).Where(i => !all[i].isTrigger).ToArray();
+			Bounds[] wb = solid.Where(i => !Moves(body[i])).Select(i => all[i].bounds).ToArray();
+			var owned = solid.Where(i => Moves(body[i])).ToLookup(i => body[i], i => all[i]);
+			Carry(all, body);
 			var before = new Dictionary<Rigidbody, Vector3>();
-			foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>().Where(Moves))
+			foreach (Rigidbody rb in found.OfType<Rigidbody>().Where(Moves))
 			{
 				Vector3 v = rb.velocity;
 				if (rb.useGravity) v += Physics.gravity * dt;
 				ConstantForce cf = rb.GetComponent<ConstantForce>();
-				if (cf != null && cf.enabled) v += (cf.force + rb.transform.TransformDirection(cf.relativeForce)) / rb.mass * dt;
+				if (cf != null && cf.enabled) v += cf.force / rb.mass * dt;
 				RigidbodyConstraints k = rb.constraints;
 				v *= Mathf.Clamp01(1f - rb.drag * dt);
 				v = new Vector3((k & RigidbodyConstraints.FreezePositionX) != 0 ? 0 : v.x, (k & RigidbodyConstraints.FreezePositionY) != 0 ? 0 : v.y, (k & RigidbodyConstraints.FreezePositionZ) != 0 ? 0 : v.z);
 				before[rb] = v;
-				Collider[] own = all.Where(c => !c.isTrigger && c.attachedRigidbody == rb).ToArray();
 				foreach (Vector3 e in axes)
 				{
 					float d = Vector3.Dot(v, e) * dt, move = d;
 					if (d == 0) continue;
-					foreach (Collider c in own)
+					foreach (Collider c in owned[rb])
 					{
 						Bounds a = c.bounds;
-						for (int i = 0; i < walls.Length; i++)
+						for (int i = 0; i < wb.Length; i++)
 						{
 							if (!Across(a, wb[i], e)) continue;
 							float gap = d > 0 ? Vector3.Dot(wb[i].min - a.max, e) : Vector3.Dot(wb[i].max - a.min, e);
@@ -54,22 +56,25 @@ namespace UnityEngine
 				}
 				rb.velocity = v;
 			}
-			Contacts(all, before);
+			Contacts(all, body, before);
 		}
 
 		// A kinematic body moved by its transform pushes the moving bodies it touches at its own speed (as Unity's solver does).
-		static void Carry(Collider[] all)
+		static void Carry(Collider[] all, Rigidbody[] body)
 		{
 			var now = new Dictionary<Collider, (Vector3, float)>();
-			foreach (Collider k in all.Where(c => !c.isTrigger && c.attachedRigidbody != null && c.attachedRigidbody.isKinematic))
+			for (int i = 0; i < all.Length; i++)
 			{
+				Collider k = all[i];
+				if (k.isTrigger || body[i] == null || !body[i].isKinematic) continue;
 				Bounds kb = k.bounds;
 				now[k] = (kb.center, Time.time);
 				if (!held.TryGetValue(k, out var was) || was.Item1 == kb.center || Time.time <= was.Item2) continue;
 				Vector3 u = (kb.center - was.Item1) / (Time.time - was.Item2), n = u.normalized;
-				foreach (Collider c in all)
+				for (int j = 0; j < all.Length; j++)
 				{
-					Rigidbody r = c.attachedRigidbody;
+					Collider c = all[j];
+					Rigidbody r = body[j];
 					float s = Moves(r) && !c.isTrigger && Touch(c.bounds, kb) ? u.magnitude - Vector3.Dot(r.velocity, n) : 0;
 					if (s > 0) r.velocity += n * s;
 				}
@@ -92,7 +97,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		static void Contacts(Collider[] all, Dictionary<Rigidbody, Vector3> before)
+		static void Contacts(Collider[] all, Rigidbody[] body, Dictionary<Rigidbody, Vector3> before)
 		{
 			var now = new HashSet<(Collider, Collider)>();
 			Bounds[] bs = all.Select(c => c.bounds).ToArray();
@@ -100,20 +105,20 @@ namespace UnityEngine
 				for (int j = i + 1; j < all.Length; j++)
 				{
 					Collider a = all[i], b = all[j];
-					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					Rigidbody ra = body[i], rb = body[j];
 					if (ra == rb || !a || !b || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy || !Touch(bs[i], bs[j])) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;
 					if (a.isTrigger || b.isTrigger)
 					{
-						Send(a, "OnTriggerEnter", b);
-						Send(b, "OnTriggerEnter", a);
+						Send(a, ra, "OnTriggerEnter", b);
+						Send(b, rb, "OnTriggerEnter", a);
 					}
 					else if (Moves(ra) || Moves(rb))
 					{
 						Vector3 va = Speed(ra, before), vb = Speed(rb, before);
-						Send(a, "OnCollisionEnter", Hit(a, b, bs[i], bs[j], va - vb));
-						Send(b, "OnCollisionEnter", Hit(b, a, bs[j], bs[i], vb - va));
+						Send(a, ra, "OnCollisionEnter", Hit(b, rb, bs[i], bs[j], va - vb));
+						Send(b, rb, "OnCollisionEnter", Hit(a, ra, bs[j], bs[i], vb - va));
 						if (Moves(ra) && Moves(rb)) Push(ra, rb, (bs[j].center - bs[i].center).normalized);
 					}
 				}
@@ -126,10 +131,10 @@ namespace UnityEngine
 			return r == null ? Vector3.zero : before.TryGetValue(r, out v) ? v : r.velocity;
 		}
 
-		static Collision Hit(Collider self, Collider other, Bounds mine, Bounds its, Vector3 relative)
+		static Collision Hit(Collider other, Rigidbody rigidbody, Bounds mine, Bounds its, Vector3 relative)
 		{
 			Vector3 p = its.ClosestPoint(mine.center);
-			return new Collision(relative, new[] { new ContactPoint(p, (mine.center - p).normalized, self, other) }, other.attachedRigidbody, other);
+			return new Collision(relative, new[] { new ContactPoint(p) }, rigidbody, other);
 		}
 
 		// Perfectly inelastic along n (from a to b): both leave with the same speed along n.
@@ -143,9 +148,8 @@ namespace UnityEngine
 		}
 
 		// To the collider's object, and to its body's object when that is another (as Unity does).
-		static void Send(Collider c, string message, object arg)
+		static void Send(Collider c, Rigidbody r, string message, object arg)
 		{
-			Rigidbody r = c.attachedRigidbody;
 			Send(c.gameObject, message, arg);
 			if (r != null && r.gameObject != c.gameObject) Send(r.gameObject, message, arg);
 		}

@@ -16,19 +16,16 @@ namespace UnityEngine
 	public sealed class Sprite : Object { public Sprite() { } }
 	public sealed class Font : Object { public Font() { } }
 	public class Texture : Object { public Texture() { } }
-	public sealed class AudioClip : Object { public AudioClip() { } }
 
 	public sealed class MeshFilter : Component
 	{
-		public Mesh sharedMesh { get; set; }
-		public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
+		public Mesh mesh { get; set; }
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled { get; set; } = true;
-		public Material sharedMaterial { get; set; }
-		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
+		public Material material { get; set; }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -36,26 +33,18 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public bool enableEmission { get; set; } = true;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public sealed class AnimationEvent
 	{
 		public float time { get; set; }
 		public string functionName { get; set; } = "";
-		public string stringParameter { get; set; } = "";
 		public int intParameter { get; set; }
-		public float floatParameter { get; set; }
-		public Object objectReferenceParameter { get; set; }
 	}
 
 	public sealed class AnimationClip : Object
 	{
-		readonly List<AnimationEvent> list = new List<AnimationEvent>();
-		public AnimationEvent[] events => list.ToArray();
-		public float length => list.Count == 0 ? 0f : list.Max(e => e.time);
+		internal readonly List<AnimationEvent> list = new List<AnimationEvent>();
 		public void AddEvent(AnimationEvent evt) { list.Add(evt); list.Sort((a, b) => a.time.CompareTo(b.time)); }
 	}
 
@@ -64,15 +53,16 @@ namespace UnityEngine
 	{
 		public AnimationClip clip; // stands for the clip the editor sets (the state of its controller)
 		float time = -1f;
+		int next;
 
 		internal static void Tick()
 		{
 			foreach (Animator a in FindObjectsOfType<Animator>())
 			{
 				if (!a || !a.enabled || a.clip == null) continue;
-				float from = a.time, to = a.time = from < 0 ? 0f : from + Time.deltaTime;
-				foreach (AnimationEvent e in a.clip.events)
-					if (e.time > from && e.time <= to && a && a.isActiveAndEnabled) a.Send(e);
+				float to = a.time = a.time < 0 ? 0f : a.time + Time.deltaTime;
+				for (List<AnimationEvent> l = a.clip.list; a.next < l.Count && l[a.next].time <= to; a.next++)
+					if (a && a.isActiveAndEnabled) a.Send(l[a.next]);
 			}
 		}
 
@@ -96,8 +86,7 @@ namespace UnityEngine
 		static object Arg(ParameterInfo p, AnimationEvent e)
 		{
 			Type t = p.ParameterType;
-			return t == typeof(int) ? e.intParameter : t == typeof(float) ? e.floatParameter : t == typeof(string) ? e.stringParameter
-				: t == typeof(AnimationEvent) ? e : typeof(Object).IsAssignableFrom(t) ? e.objectReferenceParameter : (object)null;
+			return t == typeof(int) ? e.intParameter : t == typeof(AnimationEvent) ? e : (object)null;
 		}
 	}
 
@@ -106,7 +95,6 @@ namespace UnityEngine
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000f;
-		public bool orthographic { get; set; }
 		public Rect pixelRect { get { return new Rect(0, 0, Screen.width, Screen.height); } }
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
@@ -115,21 +103,20 @@ namespace UnityEngine
 			get
 			{
 				foreach (Camera c in FindObjectsOfType<Camera>())
-					if (c.enabled && c.gameObject.activeInHierarchy && c.CompareTag("MainCamera")) return c;
+					if (c.enabled && c.CompareTag("MainCamera")) return c;
 				return null;
 			}
 		}
 
-		static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		float TanHalf { get { return MathF.Tan(fieldOfView * MathF.PI / 360f); } }
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Transform t = transform;
 			Vector3 d = position - t.position;
-			float z = Dot(d, t.forward);
+			float z = Vector3.Dot(d, t.forward);
 			float h = z * TanHalf, w = h * aspect;
-			return new Vector3(Screen.width * 0.5f * (1 + Dot(d, t.right) / w), Screen.height * 0.5f * (1 + Dot(d, t.up) / h), z);
+			return new Vector3(Screen.width * 0.5f * (1 + Vector3.Dot(d, t.right) / w), Screen.height * 0.5f * (1 + Vector3.Dot(d, t.up) / h), z);
 		}
 
 		public Vector3 ScreenToWorldPoint(Vector3 position)

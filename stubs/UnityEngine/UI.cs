@@ -24,7 +24,6 @@ namespace UnityEngine.UI
 	{
 		public virtual string text { get; set; } = "";
 		public Font font { get; set; }
-		public int fontSize { get; set; } = 14;
 	}
 
 	public class Selectable : UIBehaviour
@@ -39,10 +38,7 @@ namespace UnityEngine.UI
 		public bool isOn { get; set; }
 	}
 
-	public class Slider : Selectable
-	{
-		public float value { get; set; }
-	}
+	public class Slider : Selectable { }
 
 	public class ScrollRect : UIBehaviour
 	{
