@@ -77,9 +77,12 @@ public class PluginUtils
 
 	public void PlayServicesLogin()
 	{
-		Debug.Log("PluginUtils: PlayServicesLogin, signed in");
-		PluginScript.Instance.signedIn = true;
-		AndroidPlugin.EventHandler.Send(h => h.GameServices_onSignInSucceeded());
+		Debug.Log("PluginUtils: PlayServicesLogin");
+		AndroidPlugin.EventHandler.Send(h => {
+			Debug.Log("PluginUtils: signed in");
+			PluginScript.Instance.signedIn = true;
+			h.GameServices_onSignInSucceeded();
+		});
 	}
 
 	public void PlayServicesLogout()
