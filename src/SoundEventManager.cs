@@ -74,9 +74,9 @@ public class SoundEventManager : MonoBehaviour {
 		return voices.Exists(v => v.cfg == cfg && Sounding(v));
 	}
 
-	// For the host: the clips heard now.
+	// For the host: the clips heard now (a muted one is not heard).
 	public List<string> Playing() {
-		return voices.Where(Sounding).Select(v => v.cfg.clip.name).ToList();
+		return voices.Where(v => Sounding(v) && v.cfg.globalMulVolume > 0f).Select(v => v.cfg.clip.name).ToList();
 	}
 
 	bool Sounding(Voice v) {
