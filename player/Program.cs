@@ -46,11 +46,15 @@ public static class Program
                 Host.Tap(at);
                 Host.Run(Host.FrameTime);
                 break;
+            case "drag":
+                Host.Drag(new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0), new Vector3(float.Parse(w[3]), float.Parse(w[4]), 0));
+                Host.Run(Host.FrameTime);
+                break;
             case "wait": Host.Run(float.Parse(w[1])); break;
             case "pause": Host.Pause(true); Host.Frame(); break;
             case "resume": Host.Pause(false); Host.Frame(); break;
             case "show": Console.WriteLine(Show()); break;
-            default: throw new Exception("commands: press <object> <method> [arg], key <KeyCode>, tap <x> <y> | tap <object>, wait <seconds>, pause, resume, show, quit");
+            default: throw new Exception("commands: press <object> <method> [arg], key <KeyCode>, tap <x> <y> | tap <object>, drag <x1> <y1> <x2> <y2>, wait <seconds>, pause, resume, show, quit");
         }
     }
 

@@ -528,7 +528,7 @@ public class GameManager : MonoBehaviour
             }
             else
             {
-                sceneLoader.letsLoadScene("SceneGame");
+                nextLevel();
                 startClick.isClick();
                 return;
             }

@@ -1,4 +1,5 @@
-// The game's own level selector camera: a tap on a level cube plays that level, unless a UI button took the tap.
+// The game's own level selector camera: a tap on a level cube plays that level (its cutscene first, or its tutorial
+// not done yet), unless a UI button took the tap.
 using UnityEngine;
 
 public class LevelSelectorCamera2 : MonoBehaviour {
@@ -24,9 +25,11 @@ public class LevelSelectorCamera2 : MonoBehaviour {
 			Debug.Log("Level " + (cube.level + 1) + " is locked by video: no video ad here");
 			FindObjectOfType<LvSelectUIManager>().UIServ.ShowPageOver("NoVieoAvaible");
 		} else {
-			LevelsManagerPrefab.Instance.lvToLoad = cube.level;
-			int tuto = LevelsManagerPrefab.Instance.LevelList[cube.level].nbTuto;
-			sceneLoader.letsLoadScene(tuto != 0 && !BBPlayerPref.Instance.LevelTutoLocker[tuto] ? "SceneTuto" : "SceneGame");
+			LevelsManagerPrefab levels = LevelsManagerPrefab.Instance;
+			levels.lvToLoad = cube.level;
+			int tuto = levels.LevelList[cube.level].nbTuto, cinematic = levels.LevelList[cube.level].nbCinematic;
+			sceneLoader.letsLoadScene(cinematic != 0 ? levels.cinematicName[cinematic]
+				: tuto != 0 && !BBPlayerPref.Instance.LevelTutoLocker[tuto] ? "SceneTuto" : "SceneGame");
 		}
 	}
 }

@@ -39,7 +39,9 @@ public class LevelsManagerPrefab : MonoBehaviour {
 	}
 
 	void OnSceneLoaded(Scene scene, LoadSceneMode mode) {
-		if (lvToLoad >= 0 && (scene.name == "SceneGame" || scene.name == "SceneTuto")) loadALevel(lvToLoad);
+		if (scene.name != "SceneGame" && scene.name != "SceneTuto") return;
+		isTuto = scene.name == "SceneTuto";
+		if (lvToLoad >= 0) loadALevel(lvToLoad);
 	}
 
 	public void loadALevel(int index) {

@@ -1,5 +1,6 @@
 // The game's own bonus spells of the level (its children): a button of the three spell panels casts one, spending one of
-// its count; the ice and glass bonuses set the type of the next bubble; a bonus with none left opens the shop.
+// its count (a tutorial's own bonus is free); the ice and glass bonuses set the type of the next bubble; a bonus with none
+// left opens the shop.
 using UnityEngine;
 
 public class SpellBook : MonoBehaviour {
@@ -14,13 +15,14 @@ public class SpellBook : MonoBehaviour {
 	public void cast(int bonus) {
 		ShopManager.enumBonus spell = (ShopManager.enumBonus)bonus;
 		BBPlayerPref pref = BBPlayerPref.Instance;
-		if (pref.bonusCpt[bonus] <= 0) {
+		bool tried = TutoManager.Instance && TutoManager.Instance.BonusToTest == spell;
+		if (pref.bonusCpt[bonus] <= 0 && !tried) {
 			missedSpell = spell.ToString();
 			GameManager.Instance.shopFromIG = true;
 			GameManager.Instance.showShop();
 			return;
 		}
-		pref.bonusCpt[bonus] = pref.bonusCpt[bonus] - 1;
+		if (!tried) pref.bonusCpt[bonus] = pref.bonusCpt[bonus] - 1;
 		pref.Nb_useBonus.val++;
 		GameManager.Instance.NbBonusUsed++;
 		PluginScript.Instance.track("InGame/Level" + (LevelsManagerPrefab.Instance.lvToLoad + 1).ToString("D4") + "/Bonus/" + spell);

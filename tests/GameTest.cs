@@ -34,7 +34,8 @@ public abstract class GameTest : IDisposable
         Host.Run(wait);
     }
 
-    // Plays level n (1-based) from home through the level selector, the levels before it (and the first) won, its tutorial done; skips the intro.
+    // Plays level n (1-based) from home through the level selector, the levels before it (and the first) won, its tutorial done;
+// skips its cutscene and the intro.
     protected static void Play(int n, bool skip = true)
     {
         for (int l = 0; l < Math.Max(n - 1, 1); l++) PlayerPrefs.SetInt("starPerLevel" + l, 1);
@@ -42,6 +43,7 @@ public abstract class GameTest : IDisposable
         Menu();
         Cmd("press HomeManager launchPlay", 1);
         Cmd("tap Level" + n.ToString("D3") + "(Clone)", 1);
+        if (Host.ActiveScene.StartsWith("SceneCutscene")) Cmd("key Escape", 1);
         Assert.Equal(("SceneGame", n - 1), (Host.ActiveScene, LevelsManagerPrefab.Instance.lvToLoad));
         if (skip) Cmd("key Escape");
     }

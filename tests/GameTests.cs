@@ -163,7 +163,7 @@ public class GameTests : GameTest
         Cmd("tap CubeMonster", 15);
         Assert.Equal("WinPanel", Page);
         Assert.Equal((1, 3), (BBAchievments.Instance.world1.val, BBPlayerPref.Instance.starPerLevel[19]));
-        Cmd("press GameManager nextLevel", 1);
+        Cmd("key Escape", 1);
         Assert.Equal("LevelSelector 1", Host.ActiveScene);
     }
 

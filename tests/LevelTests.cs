@@ -55,6 +55,18 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void DragBringsWorldOneBackWhereLevelOnePlaysItsCutsceneFirst()
+    {
+        OpenSelector(Enumerable.Range(0, 20).ToArray());
+        Assert.False(GameObject.Find("Level001(Clone)"));
+        Program.Command("drag 100 100 1100 100");
+        Host.Run(3);
+        Program.Command("tap Level001(Clone)");
+        Host.Run(1);
+        Assert.Equal(("SceneCutsceneScaffold", 0), (Host.ActiveScene, LevelsManagerPrefab.Instance.lvToLoad));
+    }
+
+    [Fact]
     public void LevelsAreReadFromTheLevelFilesWithTutorialsAndCutscenes()
     {
         Host.LoadFirst("SceneMenu");
@@ -203,7 +215,7 @@ public class LevelTests : GameTest
         Assert.False(Cube(21).isLockByVideo || Cube(21).videoImage.gameObject.activeSelf);
         Program.Command("tap Level021(Clone)");
         Host.Run(1);
-        Assert.Equal(20, LevelsManagerPrefab.Instance.lvToLoad);
+        Assert.Equal(("SceneCutsceneTrain", 20), (Host.ActiveScene, LevelsManagerPrefab.Instance.lvToLoad));
         OpenSelector();
         Assert.False(GameObject.Find("BtnUnlockLevels"));
         Assert.False(Cube(21).isLockByVideo);

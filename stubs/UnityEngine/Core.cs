@@ -394,9 +394,12 @@ namespace UnityEngine
         // Builds a prefab: an asset hierarchy outside the scene, never awoken, only copied by Instantiate.
         public static GameObject Prefab(GameObject root) { root.transform.Detach(); root.assetRoot = true; return root; }
         public static void Key(KeyCode key) => Engine.input.Enqueue(() => Input.down.Add(key));
-        public static void Tap(Vector3 screen)
+        public static void Tap(Vector3 screen) => Drag(screen, screen, 0);
+        // A touch down at from, moved to to over that many frames while held, then up.
+        public static void Drag(Vector3 from, Vector3 to, int frames = 8)
         {
-            Engine.input.Enqueue(() => { Input.mousePosition = screen; Input.mouseDown = Input.mouseHeld = true; });
+            Engine.input.Enqueue(() => { Input.mousePosition = from; Input.mouseDown = Input.mouseHeld = true; });
+            for (int i = 1; i <= frames; i++) { Vector3 at = Vector3.Lerp(from, to, (float)i / frames); Engine.input.Enqueue(() => Input.mousePosition = at); }
             Engine.input.Enqueue(() => Input.mouseUp = true);
         }
         public static void Axis(string name, float value) => Input.axes[name] = value;

@@ -44,6 +44,19 @@ namespace UnityEngine.UI
 	{
 		public bool inertia { get; set; } = true;
 		public RectTransform content { get; set; }
+		Vector3 pointer;
+
+		// While enabled, a drag moves the content horizontally with the pointer, at the content's depth before the camera.
+		void Update()
+		{
+			Camera cam = Camera.main;
+			if (Input.mouseHeld && !Input.mouseDown && content != null && cam != null)
+			{
+				float depth = cam.WorldToScreenPoint(content.position).z;
+				content.position += new Vector3(cam.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, 0, depth)).x - cam.ScreenToWorldPoint(new Vector3(pointer.x, 0, depth)).x, 0, 0);
+			}
+			pointer = Input.mousePosition;
+		}
 	}
 
 	public abstract class LayoutGroup : UIBehaviour
