@@ -9,7 +9,7 @@ public static partial class Scenes
         Transform book = Add<SpellBook>("SpellBook").transform;
         var meteor = Host.Prefab(Go("Meteor")).AddComponent<MeteorExplosion>();
         meteor.explosion = Fx("MeteorExplosion");
-        meteor.radius = 12;
+        meteor.radius = 4;
         meteor.power = 20000;
         meteor.meteor = Clip("meteor");
         meteor.gameObject.AddComponent<SphereCollider>().isTrigger = true;

@@ -1,5 +1,5 @@
-// "SceneGame" (shared/scenes.md 2.4): the playing camera and its shots, the GameManager's pages and popups, and the
-// prefabs the level files name (worlds, monsters, cages, a bomb barrel), handed to LevelsManagerPrefab to build the level.
+// "SceneGame": the playing camera and its shots, the GameManager's pages and popups; the prefabs the level files name
+// (worlds, monsters, cages, a bomb barrel), which the kept LevelsManagerPrefab builds the levels from.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -19,7 +19,6 @@ public static partial class Scenes
         mgc.introFrom = new Vector3(0, 14, -26);
         mgc.cannon = Go("Cannon").transform;
         mgc.cannon.position = new Vector3(0, 4, -6);
-        GameObject fx = Fx("Explosion");
         var shot = Host.Prefab(Go("BBFire"));
         var fire = Ball("BBBody", shot.transform, 10).AddComponent<BBScriptFire>();
         fire.choc = Clip("choc");
@@ -35,7 +34,13 @@ public static partial class Scenes
         Add<SceneBuildingManagerPrefab>("SceneBuildingManagerPrefab");
         var ui = GameUI();
         Spells();
+        return ui;
+    }
 
+    // The prefabs the level files name, kept with the LevelsManagerPrefab that builds the levels from them.
+    static GameObject[] LevelPrefabs()
+    {
+        GameObject fx = Fx("Explosion");
         var w2 = World("World02", "Loco", new Vector3(-11, 2, 8), new Vector3(2, 4, 20));
         w2.AddComponent<BBWorld_TrainWorld>();
         var w3 = World("World03", "WoodLog", new Vector3(-16, -1, 8), new Vector3(4, 1, 1));
@@ -51,16 +56,15 @@ public static partial class Scenes
         bomb.AddComponent<BBObject>().IceableObj = true;
         var bb = bomb.AddComponent<BBBomb>();
         bb.explosion = fx;
-        bb.iceExplosion = ice.explodeFX;
+        bb.iceExplosion = IceBurst();
         bb.explosionSound = Clip("explosion");
         bb.radius = 4;
         bb.power = 10000;
-        LevelsManagerPrefab.Instance.prefabs = new[]
+        return new[]
         {
             World("World01", "House", new Vector3(-10, 2, 15), new Vector3(3, 4, 3)), w2, w3, Host.Prefab(bomb), Cage(fx),
             Monster("CubeMonster", 2, fx), Monster("RectangleMonster", 3, fx), Monster("TriangleMonster", 1.6f, fx), Monster("BarilMonster", 2.4f, fx),
         };
-        return ui;
     }
 
     // The GameManager and its UI: pages, popups, the monster icon, the texts.
@@ -85,7 +89,7 @@ public static partial class Scenes
         Page(ui, "SkipIntro");
         Transform page = Page(ui, "GameUI");
         gm.LvDisplay = Label("LvDisplay", page);
-        gm.MonsterPanel = Go("MonsterPanel", page).AddComponent<RectTransform>();
+        gm.MonsterPanel = Go("MonsterPanel", ui.transform).AddComponent<RectTransform>(); // over every page: icons are counted after the level ends
         gm.CageIconList = Enumerable.Range(1, 3).Select(i => Go("CageLost" + i, page, false)).ToArray();
         string[] spells = { "BonusMeteors", "BonusBB", "BonusCataclysm" };
         gm.btnsSpellCallers = spells.Select(s => Add<Button>("Btn" + s, page)).ToArray();

@@ -123,7 +123,11 @@ public static partial class Scenes
         Add<CollectionEventManager>("CollectionEventManager", root);
         Add<CloudDatas>("CloudDatas", root);
         Add<FontPicker>("FontPicker", root).defaultFont = font;
-        Add<LevelsManagerPrefab>("LevelsManagerPrefab", root);
+        var levels = Add<LevelsManagerPrefab>("LevelsManagerPrefab", root);
+        if (LevelsManagerPrefab.Instance) return;
+        levels.prefabs = LevelPrefabs();
+        foreach (GameObject g in Resources.FindObjectsOfTypeAll(typeof(GameObject)))
+            if (g.transform.parent == null) UnityEngine.Object.DontDestroyOnLoad(g);
     }
 
     // "SceneMenu", the home (shared/scenes.md 2.1).

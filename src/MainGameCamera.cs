@@ -1,4 +1,4 @@
-// The game's own playing camera: the intro (skipped by the SkipIntro page, Escape or a tap), then a tap that is not
+// The game's own playing camera: the intro (skipped by the SkipIntro page, Escape or a tap unless paused), then a tap that is not
 // on the UI fires a bubble of the chosen type from the cannon toward the tapped point; the first shot or spell lets the level move.
 using UnityEngine;
 
@@ -27,7 +27,7 @@ public class MainGameCamera : MonoBehaviour {
 		if (UpdateState == 0f) {
 			introClock += Time.deltaTime;
 			transform.position = Vector3.Lerp(introFrom, playPosition, introClock / introTime);
-			if (introClock >= introTime || tap) skipIntro();
+			if (introClock >= introTime || tap && Time.timeScale > 0f) skipIntro();
 			return;
 		}
 		if (!tap) return;

@@ -20,6 +20,7 @@ public class BonusTests : GameTest
     {
         Play(1);
         Transform body = GameObject.Find("CubeMonster/Body").transform;
+        Random.InitState(1); // meteors and spells land at random: the same throws each run
         Cast(bonus, 0);
         bool thrown = false;
         for (int i = 0; i < 16; i++, Host.Run(0.5f)) thrown |= !body || (body.position - new Vector3(-4, 1, 8)).magnitude > 2;

@@ -38,12 +38,14 @@ public class CutsceneTests : GameTest
         Program.Command("press HomeManager launchPlay");
         Host.Run(1);
         Assert.Equal(("SceneCutsceneScaffold", ToLoad.cinematic1), (Host.ActiveScene, BBPlayerPref.Instance.sceneNeedToLoad));
+        Assert.DoesNotContain(Log, l => l.StartsWith("Error"));
         Log.Clear();
         Host.Run(10);
         Assert.Equal((ToLoad.game, 0), (BBPlayerPref.Instance.sceneNeedToLoad, LevelsManagerPrefab.Instance.lvToLoad));
         Assert.Equal("Scene loaded: Loading", Log.First(l => l.StartsWith("Scene loaded")));
         Assert.Equal("SceneGame", Host.ActiveScene);
         Assert.Contains("Scene loaded: SceneGame", Log);
+        Assert.True(GameObject.Find("CubeMonster"));
     }
 
     [Theory]

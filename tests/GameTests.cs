@@ -33,7 +33,7 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void IntroEndsByItselfOrByItsPageWhichATapPresses()
+    public void IntroEndsByItselfOrByItsPageWhichATapPressesUnlessPaused()
     {
         Play(1, false);
         Cmd("press GameManager SkipIntro");
@@ -41,6 +41,10 @@ public class GameTests : GameTest
         Play(1, false);
         Cmd("tap 600 300");
         Assert.Equal(("GameUI", 0), (Page, Shots));
+        Play(1, false);
+        Cmd("press GameManager callAPanel Pause");
+        Cmd("tap 600 300");
+        Assert.Equal(("Pause", 0f), (Page, Camera.main.GetComponent<MainGameCamera>().UpdateState));
         Play(1, false);
         Host.Run(4);
         Assert.Equal(("GameUI", 1f), (Page, Camera.main.GetComponent<MainGameCamera>().UpdateState));
@@ -210,10 +214,13 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void LoseThenEscapeRetries()
+    public void LoseThenEscapeRetriesAndAMonsterFallingAfterTheLossIsStillCounted()
     {
         Play(3);
         Cmd("tap CageWood", 10);
+        GameObject.Find("TriangleMonster/Body").transform.position = new Vector3(0, -260, 8);
+        Host.Frame();
+        Assert.Equal(("LosePanel", "x0"), (Page, Icons[1]));
         Cmd("key Escape", 1);
         Assert.Equal(("SceneGame", "SkipIntro", false), (Host.ActiveScene, Page, Playing("musicGameOver")));
     }

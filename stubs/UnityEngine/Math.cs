@@ -196,7 +196,9 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static readonly System.Random rng = new System.Random();
+		static System.Random rng = new System.Random();
+
+		public static void InitState(int seed) => rng = new System.Random(seed);
 
 		public static float value => rng.Next(16777217) / 16777216f;
 		public static float Range(float min, float max) => min + (max - min) * value;
