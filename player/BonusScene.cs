@@ -1,4 +1,4 @@
-// The bonuses of "SceneGame" (shared/scenes.md 2.4, 3): the SpellBook and its spells with their prefabs (meteor,
+// The bonuses of "SceneGame": the SpellBook and its spells with their prefabs (meteor,
 // thunderbolt, tornado, geyser), the ice bubble's burst, GameManager's glass materials and pieces.
 using UnityEngine;
 

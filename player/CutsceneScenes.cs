@@ -1,4 +1,4 @@
-// The three cutscenes (shared/scenes.md 2.6): under a root named as BBCage expects, the cameras, the sounds, the next
+// The three cutscenes: under a root named as BBCage expects, the cameras, the sounds, the next
 // scene, and a director "CinematicManager" whose Animator clip (the timeline) calls the animation-event scripts on it.
 using System.Globalization;
 using System.Linq;

@@ -194,7 +194,7 @@ public static partial class Scenes
         return m.gameObject;
     }
 
-    // A wooden cage (root at y 1, standing on y 0) holding a friend: scenes.md section 3.
+    // A wooden cage (root at y 1, standing on y 0) holding a friend.
     static GameObject Cage(GameObject fx)
     {
         var cage = Box("CageWood", null, Vector3.zero, new Vector3(2, 2, 2), 9);
@@ -215,7 +215,7 @@ public static partial class Scenes
 
 public static partial class Scenes
 {
-    // "SceneTuto" (shared/scenes.md 2.5): "SceneGame" with the tutorial's manager, its two-step panel and the
+    // "SceneTuto": "SceneGame" with the tutorial's manager, its two-step panel and the
     // target marker that LevelsManagerPrefab puts on the monster the tutorial file marks.
     static void Tuto()
     {

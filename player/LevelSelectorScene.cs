@@ -1,4 +1,4 @@
-// "LevelSelector 1" (shared/scenes.md 2.3): the scrolling map of the worlds, its level cubes, its UI pages and popups.
+// "LevelSelector 1": the scrolling map of the worlds, its level cubes, its UI pages and popups.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

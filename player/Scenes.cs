@@ -84,7 +84,7 @@ public static partial class Scenes
 
     static PlayerPreference Pref(string key, int value = 0) => new PlayerPreference { key = key, defaultValue = value };
 
-    // The managers kept across scenes (shared/scenes.md 2.0), built with the home scene.
+    // The managers kept across scenes, built with the home scene.
     static void Managers()
     {
         Transform root = Go("Managers").AddComponent<DontDestroyForManagersRoot>().transform;
@@ -130,7 +130,7 @@ public static partial class Scenes
             if (g.transform.parent == null) UnityEngine.Object.DontDestroyOnLoad(g);
     }
 
-    // "SceneMenu", the home (shared/scenes.md 2.1).
+    // "SceneMenu", the home.
     static void Menu()
     {
         Managers();

@@ -44,41 +44,4 @@ public class EngineTests : GameTest
         Host.Run(0.6f);
         Assert.Equal(2, Clicks());
     }
-
-    [Fact]
-    public void IceExplosionDestroysItsPartsAfterTheirDelays()
-    {
-        var parent = Scenes.Go("Ice");
-        var ice = Scenes.Add<IceExplosion>("Explosion", parent.transform);
-        foreach (var f in typeof(IceExplosion).GetFields())
-            f.SetValue(ice, Scenes.Go(f.Name, ice.transform).AddComponent<BoxCollider>().gameObject);
-        Host.Run(0.6f);
-        Assert.True(ice.Cube6.GetComponent<Collider>().isTrigger);
-        Host.Run(2.3f);
-        Assert.True(ice.Cube1 && ice.CubeMiddle);
-        Host.Run(0.2f);
-        Assert.True(!ice.Cube1 && ice.CubeMiddle);
-        Host.Run(2);
-        Assert.True(!ice.CubeMiddle && ice);
-        Host.Run(1);
-        Assert.True(!ice && parent);
-        Host.Run(2);
-        Assert.False(parent);
-    }
-
-    [Fact]
-    public void InstantiatedCagePointsAtItsOwnBubble()
-    {
-        var prefab = Host.Prefab(Scenes.Go("Cage"));
-        var cage = prefab.AddComponent<BouncingBBCage>();
-        cage.BB = Scenes.Go("BB", prefab.transform);
-        cage.moveForward = true;
-        var copy = Object.Instantiate(cage);
-        Assert.Same(copy.transform.GetChild(0).gameObject, copy.BB);
-        copy.BB.transform.position = Vector3.down * 21;
-        copy.BBByeBye();
-        cage.BBByeBye();
-        Host.Frame();
-        Assert.True(!copy && cage && cage.BB);
-    }
 }

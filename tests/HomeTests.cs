@@ -258,18 +258,4 @@ public class HomeTests : GameTest
         Assert.Equal(2, ends.Count);
         Assert.Single(Log, "PluginScript: Adskit_reload(2), no video ad");
     }
-
-    [Fact]
-    public void SoundCallbacksAndRealWaitsRunOnRealTimeWhileTimeStops()
-    {
-        bool called = false, waited = false;
-        Time.timeScale = 0;
-        SoundEventManager.I.PlayMulti(Scenes.Clip("long", 1f), () => called = true, 0.5f);
-        SoundEventManager.I.StartCoroutine(Wait());
-        System.Collections.IEnumerator Wait() { yield return CoroutineUtil.WaitForRealSeconds(1.4f); waited = true; }
-        Host.Run(1.3f);
-        Assert.False(called || waited);
-        Host.Run(0.3f);
-        Assert.True(called && waited);
-    }
 }

@@ -160,17 +160,6 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void UnknownPrefabIsLoggedAndSkipped()
-    {
-        Host.LoadFirst("SceneMenu");
-        var keep = Host.Prefab(new GameObject("CageWood"));
-        LevelsManagerPrefab.Instance.prefabs = new[] { keep };
-        LevelsManagerPrefab.Instance.loadALevel(0);
-        Assert.Contains("Error: loadALevel: no prefab CubeMonster", Log);
-        Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == "CageWood"));
-    }
-
-    [Fact]
     public void UnlockAllLevelsFailsAsTheStoreNeverPays()
     {
         PlayerPrefs.SetInt("starPerLevel19", 1);

@@ -52,12 +52,9 @@ namespace UnityEngine
         public string tag { get => go.tag; set => go.tag = value; }
         public bool CompareTag(string t) => go.tag == t;
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type t) => go.GetComponent(t);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
@@ -80,7 +77,6 @@ namespace UnityEngine
     {
         [NonSerialized] internal bool awoken, started, live;
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.Start(this, routine, null);
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
         public Coroutine StartCoroutine(string methodName, object value)
         {
             MethodInfo m = Engine.Method(GetType(), methodName, value == null ? 0 : 1) ?? Engine.Method(GetType(), methodName, 1);
@@ -88,7 +84,6 @@ namespace UnityEngine
             return Engine.Start(this, (IEnumerator)r, methodName);
         }
         public void StopCoroutine(string methodName) => Engine.Stop(c => c.owner == this && c.name == methodName);
-        public void StopCoroutine(Coroutine routine) => Engine.Stop(c => c == routine);
     }
 
     public sealed class GameObject : Object
@@ -97,12 +92,11 @@ namespace UnityEngine
         [NonSerialized] internal bool selfActive = true, keep, assetRoot;
         [NonSerialized] Transform tr;
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             tr = (Transform)Add(typeof(Transform));
             Engine.objects.Add(this);
-            foreach (Type t in components) AddComponent(t);
         }
         public Transform transform => tr;
         public GameObject gameObject => this;
@@ -147,7 +141,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { foreach (var c in comps) if (c is T t && !c.destroyed) return t; return default; }
-        public Component GetComponent(Type t) => comps.FirstOrDefault(c => t.IsInstanceOfType(c) && !c.destroyed);
         public T[] GetComponents<T>() => comps.Where(c => !c.destroyed).OfType<T>().ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)

@@ -9,7 +9,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Material() { }
-		public Material(Material source) { name = source.name; }
 	}
 
 	public sealed class Mesh : Object { public Mesh() { } }
