@@ -89,7 +89,7 @@ public static partial class Scenes
         Page(ui, "SkipIntro");
         Transform page = Page(ui, "GameUI");
         gm.LvDisplay = Label("LvDisplay", page);
-        gm.MonsterPanel = Go("MonsterPanel", ui.transform).AddComponent<RectTransform>(); // over every page: icons are counted after the level ends
+        gm.MonsterPanel = Go("MonsterPanel", ui.transform).AddComponent<RectTransform>(); // on no page: counted after the end too
         gm.CageIconList = Enumerable.Range(1, 3).Select(i => Go("CageLost" + i, page, false)).ToArray();
         string[] spells = { "BonusMeteors", "BonusBB", "BonusCataclysm" };
         gm.btnsSpellCallers = spells.Select(s => Add<Button>("Btn" + s, page)).ToArray();

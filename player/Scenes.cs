@@ -124,6 +124,7 @@ public static partial class Scenes
         Add<CloudDatas>("CloudDatas", root);
         Add<FontPicker>("FontPicker", root).defaultFont = font;
         var levels = Add<LevelsManagerPrefab>("LevelsManagerPrefab", root);
+        // The first one gets the level prefabs, kept like it, with the prefabs they use (the only other roots yet).
         if (LevelsManagerPrefab.Instance) return;
         levels.prefabs = LevelPrefabs();
         foreach (GameObject g in Resources.FindObjectsOfTypeAll(typeof(GameObject)))

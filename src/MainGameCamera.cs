@@ -1,5 +1,6 @@
-// The game's own playing camera: the intro (skipped by the SkipIntro page, Escape or a tap unless paused), then a tap that is not
-// on the UI fires a bubble of the chosen type from the cannon toward the tapped point; the first shot or spell lets the level move.
+// The game's own playing camera: the intro (skipped by the SkipIntro page, Escape or a tap unless paused), then a tap
+// that is not on the UI fires a bubble of the chosen type from the cannon toward the tapped point; the first shot or
+// spell lets the level move.
 using UnityEngine;
 
 public class MainGameCamera : MonoBehaviour {
