@@ -35,7 +35,7 @@ public abstract class GameTest : IDisposable
     }
 
     // Plays level n (1-based) from home through the level selector, the levels before it (and the first) won, its tutorial done;
-// skips its cutscene and the intro.
+    // skips its cutscene and the intro.
     protected static void Play(int n, bool skip = true)
     {
         for (int l = 0; l < Math.Max(n - 1, 1); l++) PlayerPrefs.SetInt("starPerLevel" + l, 1);
