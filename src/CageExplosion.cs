@@ -41,7 +41,7 @@ public class CageExplosion : MonoBehaviour {
         if(exploseNow && !explosed)
         {
             GameObject spark = (GameObject)(Instantiate(Sparkles, transform.position, transform.rotation));
-            GameObject BB = (GameObject)(Instantiate(BubbleBlast, transform.FindChild("BubbleBlastInCage").position, new Quaternion(0,0,0,0)));
+            GameObject BB = (GameObject)(Instantiate(BubbleBlast, transform.FindChild("BubbleBlastInCage").position, Quaternion.identity));
             BB.tag = "BubbleBlastInCage";
             if (isCinematicExplosion)
                 this.transform.FindChild("BubbleBlastInCage").gameObject.SetActive(false);

@@ -60,11 +60,11 @@ public class CloudDatas : Cloud.DataBehaviour
 		start += 4;
 		int bonusSize = Mathf.Min(this.bonusSize, BitConverter.ToInt32(data, start));
 		start += 4;
-		List<int> bonusCpt = new List<int>();
+		List<int> bonusCpt = new List<int>(new int[this.bonusSize]);
 		for (int i = 0; i < bonusSize; i++) {
 			int value = BitConverter.ToInt32(data, start);
 			start += 4;
-			bonusCpt.Add(value);
+			bonusCpt[i] = value;
 		}
 		if (maxCoins >= BBPlayerPref.Instance.MaxCoins.val) {
 			BBPlayerPref.Instance.MaxCoins.val = maxCoins;

@@ -95,7 +95,7 @@ public class HomeManager : MonoBehaviour {
 
 		if (PluginScript.Instance.isSignedIn()) {
 			PopupGameService_connect();
-		} else {
+		} else if (BBPlayerPref.Instance.starPerLevel[0] > 0) {
 			GameService_disconnect();
 		}
 

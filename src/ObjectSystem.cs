@@ -39,7 +39,7 @@ public class ObjectSystem
 		NoblObj.transform.position = StoredObj[Slot]._Position;
 		NoblObj.transform.rotation = StoredObj[Slot]._Rotation;
 		NoblObj.transform.localScale = StoredObj[Slot]._Scale;
-		NoblObj.AddComponent<Renderer>(); 
+		NoblObj.AddComponent<MeshRenderer>(); 
 		if(StoredObj[Slot]._Material)
 		{
 			NoblObj.GetComponent<Renderer>().material = StoredObj[Slot]._Material;

@@ -100,7 +100,8 @@ public class CutsceneTests : GameTest
         Assert.False(O("Target").activeSelf || O("Cage/BubbleBlastInCage").activeSelf || O("Cage/CageBas").activeSelf);
         Assert.Null(root.Find("Cage/CageCollider"));
         Assert.NotNull(O("Cage/CageBarreau").GetComponent<Rigidbody>());
-        Assert.Equal("BubbleBlastInCage", GameObject.Find("BubbleBlast(Clone)").tag);
+        Transform freed = GameObject.Find("BubbleBlast(Clone)").transform;
+        Assert.Equal(("BubbleBlastInCage", 1f), (freed.tag, Quaternion.Dot(freed.rotation, freed.rotation))); // a unit rotation
         At(6.75f);
         Assert.False(O("Explosion").activeSelf);
         At(9.5f);

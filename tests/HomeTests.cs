@@ -19,8 +19,8 @@ public class HomeTests : GameTest
     static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
     static bool Found(string name) => GameObject.Find(name) != null;
     static CollectionEventManager Plugin => Object.FindObjectOfType<CollectionEventManager>();
-    static byte[] Block(int max, int coins, int buys, int uses, int bonus) =>
-        new[] { max, coins, buys, uses, 8 }.Concat(Enumerable.Repeat(bonus, 8)).SelectMany(BitConverter.GetBytes).ToArray();
+    static byte[] Block(int max, int coins, int buys, int uses, int bonus, int counters = 8) =>
+        new[] { max, coins, buys, uses, counters }.Concat(Enumerable.Repeat(bonus, 8)).SelectMany(BitConverter.GetBytes).ToArray();
     static int[] Saved()
     {
         byte[] b = Convert.FromBase64String(PlayerPrefs.GetString("AppState0", ""));
@@ -178,6 +178,8 @@ public class HomeTests : GameTest
         Assert.Equal((1000, 700, 3), (pp.MaxCoins.val, pp.Coins.val, pp.bonusCpt[0]));
         Plugin.GameServices_onStateConflict(0, "v", null, Block(2000, 5, 0, 9, 0));
         Assert.Equal((2000, 700, 9, 0), (pp.MaxCoins.val, pp.Coins.val, pp.Nb_useBonus.val, pp.bonusCpt[0]));
+        Plugin.GameServices_onStateConflict(0, "v", null, Block(2000, 5, 0, 10, 6, 5)); // saved with five counters
+        Assert.Equal((10, 6, 0), (pp.Nb_useBonus.val, pp.bonusCpt[4], pp.bonusCpt[5]));
         Press("ResetCloud");
         Assert.Empty(Saved());
     }

@@ -75,10 +75,14 @@ public class PluginUtils
 
 	public PlayerPreferenceBool ask4Rate_never = new PlayerPreferenceBool { key = "ask4Rate_never" };
 
+	int signIns; // a logout drops the answer of a sign-in still on its way
+
 	public void PlayServicesLogin()
 	{
 		Debug.Log("PluginUtils: PlayServicesLogin");
+		int signIn = ++signIns;
 		AndroidPlugin.EventHandler.Send(h => {
+			if (signIn != signIns) return;
 			Debug.Log("PluginUtils: signed in");
 			PluginScript.Instance.signedIn = true;
 			h.GameServices_onSignInSucceeded();
@@ -88,6 +92,7 @@ public class PluginUtils
 	public void PlayServicesLogout()
 	{
 		Debug.Log("PluginUtils: PlayServicesLogout, signed out");
+		signIns++;
 		PluginScript.Instance.signedIn = false;
 	}
 
