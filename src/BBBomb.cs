@@ -29,6 +29,7 @@ public class BBBomb : MonoBehaviour
             return;
 
         acceleration = oldVelocity - this.GetComponent<Rigidbody>().velocity.sqrMagnitude;
+        oldVelocity = this.GetComponent<Rigidbody>().velocity.sqrMagnitude;
 
 		if (transform.FindChild ("BBEyeLeft") != null) {
 			transform.FindChild ("BBEyeRight").Rotate (0f, 3f, -3f);
@@ -61,9 +62,9 @@ public class BBBomb : MonoBehaviour
     {
 		if (this.explosed)
 			return;
-        this.explosed = true;
         if (this.immunityTime - 0.8f > 0f)
             return;
+        this.explosed = true;
 
 		if (this.isIceBomb) {
 			GameObject exploClone = Instantiate (this.iceExplosion, transform.position, transform.rotation) as GameObject;

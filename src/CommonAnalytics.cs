@@ -11,8 +11,8 @@ public class CommonAnalytics
 	public static string ask4RatePref = "CommonAnalytics_ASK4RATE_COUNTER";
 	private static void ask4rate(string s){
 		ask4rate_status = s;
-		int localcouter = PlayerPrefs.GetInt(ask4RatePref, 1);
-		PlayerPrefs.SetInt(ask4RatePref, localcouter + 1);
+		int localcouter = PlayerPrefs.GetInt(ask4RatePref, 0) + 1;
+		PlayerPrefs.SetInt(ask4RatePref, localcouter);
 		PlayerPrefs.Save();
 		PluginScript.Instance.track("Ask4Rate/"+s+"/"+localcouter.ToString("D3"));
 	}

@@ -7,6 +7,7 @@ public class DragItem : MonoBehaviour {
  
 	void OnMouseDown() {
 		screenPoint = Camera.main.WorldToScreenPoint(gameObject.transform.position);
+		offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z));
 	}
  
 	void OnMouseDrag() {
@@ -15,6 +16,6 @@ public class DragItem : MonoBehaviour {
 		Vector3 cursorPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z);
  
 		Vector3 cursorPosition= Camera.main.ScreenToWorldPoint(cursorPoint);	
-		gameObject.transform.position= cursorPosition;
+		gameObject.transform.position= cursorPosition + offset;
 	}
 }

@@ -17,7 +17,9 @@ public class FontText : MonoBehaviour {
 			FontPicker[] fps = FindObjectsOfType<FontPicker>();
 			fontPicker = (new List<FontPicker>(fps)).Find(x => x.defaultFont == t.font);
 		}
-		t.font = fontPicker.font;
+		if(fontPicker != null){
+			t.font = fontPicker.font;
+		}
 	}
 
 }

@@ -44,13 +44,13 @@ public class FractureNix : MonoBehaviour
             switch (Random.Range(0, 2))
             {
                 case 0:
-                    newRotation = Quaternion.Euler(transform.rotation.x - 90, transform.rotation.y, transform.rotation.z);
+                    newRotation = Quaternion.Euler(-90, 0, 0);
                     break;
                 case 1:
-                    newRotation = Quaternion.Euler(transform.rotation.x + 90, transform.rotation.y, transform.rotation.z);
+                    newRotation = Quaternion.Euler(90, 0, 0);
                     break;
                 default:
-                    newRotation = Quaternion.Euler(transform.rotation.x + 90, transform.rotation.y, transform.rotation.z);
+                    newRotation = Quaternion.Euler(90, 0, 0);
                     break;
             }
 

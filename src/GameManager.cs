@@ -761,10 +761,10 @@ public class GameManager : MonoBehaviour
         {
             if (CageList[i].ID == ID)
             {
-                if (i >= CageIconList.Length)
-                    break;
                 found = true;
                 CageList[i] = new BBinScene(CageList[i], false);
+                if (i >= CageIconList.Length)
+                    break;
                 CageIconList[i].SetActive(true);
 
             }

@@ -19,7 +19,7 @@ public class SceneIceMeteorstorm : MonoBehaviour
 
         monstersToKill.Clear();
         List<BBMonster> tempList = FindObjectsOfType<BBMonster>().ToList();
-        nbOfThunder += tempList.Count / 10;
+        int nbOfThunder = this.nbOfThunder + tempList.Count / 10;
 
         index = UnityEngine.Random.Range(0, tempList.Count);
         monstersToKill.Add(tempList[index]);

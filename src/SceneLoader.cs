@@ -151,6 +151,13 @@ public class SceneLoader : MonoBehaviour
         }
         else if (scene == "SceneGame" && (SceneManager.GetActiveScene().name == "SceneGame"))
         {
+            if (LevelsManagerPrefab.Instance.lvToLoad >= LevelsManagerPrefab.Instance.LevelList.Count)
+            {
+                // goto level selector
+                BBPlayerPref.Instance.sceneNeedToLoad = BBPlayerPref.enumSceneToLoad.levelSelector;
+                SceneManager.LoadScene("Loading");
+                return;
+            }
             if (LevelsManagerPrefab.Instance.LevelList[LevelsManagerPrefab.Instance.lvToLoad].nbTuto != 0)
             {
                 LevelsManagerPrefab.Instance.isTuto = true;

@@ -22,7 +22,7 @@ public class SceneThunderbolt : MonoBehaviour
 
         monstersToKill.Clear();
         List<BBMonster> tempList = FindObjectsOfType<BBMonster>().ToList();
-        nbOfThunder += tempList.Count / 5;
+        int nbOfThunder = this.nbOfThunder + tempList.Count / 5;
 
         index = UnityEngine.Random.Range(0, tempList.Count);
         monstersToKill.Add(tempList[index]);

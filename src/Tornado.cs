@@ -33,7 +33,7 @@ public class Tornado : MonoBehaviour
 			this.transform.FindChild ("Wind_02_B").GetComponent<ParticleSystem> ().enableEmission = false;
 
 			Tornado[] tornados = FindObjectsOfType<Tornado>();
-			if (tornados.Length == 0 || (tornados.Length>0 && tornados[0].gameObject==this.gameObject)) { SoundEventManager.I.StopLoop(screw, 0.8f); }
+			if (Array.TrueForAll(tornados, t => t == this || Vector3.Distance(t.cubepointer.transform.position, t.transform.position) > 20)) { SoundEventManager.I.StopLoop(screw, 0.8f); }
 	
 			Destroy (this.gameObject, 5.0F);
 			
@@ -57,13 +57,13 @@ public class Tornado : MonoBehaviour
 			this.space = Space.World;
 		} else {
 			if (this.transform.position.x <= this.cubepointer.transform.position.x && this.transform.position.z <= this.cubepointer.transform.position.z)
-				this.pos = new Vector3((float) UnityEngine.Random.Range(2, 5)*Time.deltaTime, (float) -1*UnityEngine.Random.Range(2, 5)*Time.deltaTime, 0);
+				this.pos = new Vector3((float) UnityEngine.Random.Range(2, 5), (float) -1*UnityEngine.Random.Range(2, 5), 0);
 			else if (this.transform.position.x <= this.cubepointer.transform.position.x && this.transform.position.z >= this.cubepointer.transform.position.z)
-				this.pos = new Vector3((float) UnityEngine.Random.Range(2, 5)*Time.deltaTime, (float) UnityEngine.Random.Range(2, 5)*Time.deltaTime, 0);
+				this.pos = new Vector3((float) UnityEngine.Random.Range(2, 5), (float) UnityEngine.Random.Range(2, 5), 0);
 			else if (this.transform.position.x >= this.cubepointer.transform.position.x && this.transform.position.z >= this.cubepointer.transform.position.z)
-				this.pos = new Vector3((float) -1*UnityEngine.Random.Range(2, 5)*Time.deltaTime, (float) UnityEngine.Random.Range(2, 5)*Time.deltaTime, 0);
+				this.pos = new Vector3((float) -1*UnityEngine.Random.Range(2, 5), (float) UnityEngine.Random.Range(2, 5), 0);
 			else if (this.transform.position.x >= this.cubepointer.transform.position.x && this.transform.position.z <= this.cubepointer.transform.position.z)
-				this.pos = new Vector3((float) -1*UnityEngine.Random.Range(2, 5)*Time.deltaTime, (float) -1*UnityEngine.Random.Range(2, 5)*Time.deltaTime, 0);
+				this.pos = new Vector3((float) -1*UnityEngine.Random.Range(2, 5), (float) -1*UnityEngine.Random.Range(2, 5), 0);
 			this.space = Space.Self;
 		}
 		if (BBPlayerPref.Instance.Sound.val) { SoundEventManager.I.PlayLoop(screw); }

@@ -13,6 +13,7 @@ public class BonusTests : GameTest
     }
 
     static BBPlayerPref Pref => BBPlayerPref.Instance;
+    static bool Playing(string clip) => SoundEventManager.I.Playing().Contains(clip);
 
     [Theory]
     [InlineData(0)] [InlineData(1)] [InlineData(2)] [InlineData(5)] [InlineData(6)] [InlineData(7)]
@@ -30,6 +31,18 @@ public class BonusTests : GameTest
         Host.Reset();
         Menu();
         Assert.Equal((0, 1), (Pref.bonusCpt[bonus], Pref.Nb_useBonus.val));
+    }
+
+    [Fact]
+    public void TornadoWithNoMonsterLeftGoesAwayAndItsSoundStops()
+    {
+        Play(1);
+        Object.Destroy(GameObject.Find("CubeMonster"));
+        Random.InitState(4); // it lands 14 away from the pointer
+        Cast(6, 1);
+        Assert.True(Object.FindObjectOfType<Tornado>() && Playing("screw"));
+        Host.Run(15);
+        Assert.False(Object.FindObjectOfType<Tornado>() || Playing("screw"));
     }
 
     [Fact]

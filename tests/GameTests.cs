@@ -124,6 +124,11 @@ public class GameTests : GameTest
         Assert.True(GameObject.Find("BarilMonster/Body").GetComponent<Rigidbody>().velocity.y > 2);
         Host.Run(15);
         Assert.Equal("WinPanel", Page);
+        var late = Object.Instantiate(System.Array.Find(LevelsManagerPrefab.Instance.prefabs, p => p.name == "BombBarrel")).GetComponent<BBBomb>();
+        late.explode(); // in its first 0.2 s: not yet
+        Host.Run(0.5f);
+        late.explode();
+        Assert.True(Playing("explosion"));
     }
 
     [Fact]
@@ -146,6 +151,11 @@ public class GameTests : GameTest
         Assert.True(GameManager.Instance.CageIconList[0].activeSelf);
         Assert.Equal("LosePanel", Page);
         Assert.True(Playing("musicGameOver"));
+        Play(2); // three cages, and here one cage icon
+        GameManager.Instance.CageIconList = GameManager.Instance.CageIconList.Take(1).ToArray();
+        foreach (BBCage cage in Object.FindObjectsOfType<BBCage>()) cage.transform.position = Vector3.down * 300;
+        Host.Run(4);
+        Assert.Equal("LosePanel", Page);
     }
 
     [Fact]
