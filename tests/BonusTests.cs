@@ -13,7 +13,6 @@ public class BonusTests : GameTest
     }
 
     static BBPlayerPref Pref => BBPlayerPref.Instance;
-    static bool Playing(string clip) => SoundEventManager.I.Playing().Contains(clip);
 
     [Theory]
     [InlineData(0)] [InlineData(1)] [InlineData(2)] [InlineData(5)] [InlineData(6)] [InlineData(7)]

@@ -52,5 +52,6 @@ public abstract class GameTest : IDisposable
     static UIServerNix UI => UnityEngine.Object.FindObjectOfType<UIServerNix>();
     protected static string Page => UI._currentPage;
     protected static bool Shown(string page) => UI.GetComponentsInChildren<CPanelNix>().Any(p => p.page == page || p.name == page);
+    protected static bool Playing(string clip) => SoundEventManager.I.Playing().Contains(clip);
     protected static string UnlockId => PluginScript.Instance.listInApp[0].identifier;
 }

@@ -17,7 +17,6 @@ public class GameTests : GameTest
 
     static Transform[] MonsterIcons => GameManager.Instance.MonsterPanel.Cast<Transform>().ToArray();
     static string[] Icons => MonsterIcons.Select(i => i.GetComponentInChildren<Text>(true).text).ToArray();
-    static bool Playing(string clip) => SoundEventManager.I.Playing().Contains(clip);
     static int Shots => Object.FindObjectsOfType<BBScriptFire>().Length;
 
     [Fact]
