@@ -46,8 +46,8 @@ public class SceneTornado : MonoBehaviour
 		
 		GameObject cubePointer = GameObject.Find("CubePointer");
 
-		float randomX = UnityEngine.Random.Range((int) -1,(int) 1);
-		float randomZ = UnityEngine.Random.Range((int)-1, (int)1);
+		float randomX = UnityEngine.Random.Range(-1, 1);
+		float randomZ = UnityEngine.Random.Range(-1, 1);
 		Vector3 randomPos = new Vector3 (UnityEngine.Random.Range (7.0F, 20.0F) * (randomX < 0 ? -1 : 1), 0.0F, UnityEngine.Random.Range (7.0F, 20.0F) * (randomZ < 0 ? -1 : 1));
 
 		if (t.Monster != null) {
