@@ -11,7 +11,7 @@ public class AchievsCollisions : MonoBehaviour
 
 	void OnCollisionEnter(Collision collision)
 	{
-		GameObject shockClone   = Instantiate(shock) as GameObject;
+		GameObject shockClone   = Instantiate(shock);
 		shockClone.transform.position = collision.transform.position;
 		SoundEventManager.I.PlayMulti(punch, 0f);
 

@@ -13,7 +13,7 @@ public class MeteorExplosion : MonoBehaviour
 	{
 		if (!exploded)
 		{
-			GameObject exp = Instantiate(explosion) as GameObject;
+			GameObject exp = Instantiate(explosion);
 			exp.transform.position = transform.position + new Vector3(0f, 1f, 0f);
 			GetComponent<Rigidbody>().isKinematic = true;
 			
