@@ -1129,16 +1129,16 @@ public class GameManager : MonoBehaviour
 
     private int getNbOfMonsterType(EnumBBType type)
     {
-        int index = 0;
+        int count = 0;
         foreach (BBinScene b in MonsterList)
         {
             if (b.isAlive && b.type == type)
             {
-                ++index;
+                ++count;
             }
         }
 
-        return index;
+        return count;
     }
 
     public void call_checkButtonState(){
