@@ -549,7 +549,7 @@ public class HomeManager : MonoBehaviour {
 		
 		// Yield tout les x seconds en random
 		yield return new WaitForSeconds(Random.Range(1.5f,3f));
-		GameObject BB = Instantiate(BouncingBB) as GameObject;
+		GameObject BB = Instantiate(BouncingBB);
 		// Gauche ou Droite
 		if(Random.Range(0,2) == 0) {
 			BB.transform.position = LeftSpawn.position + new Vector3(0f, Random.Range(5f, 10f), Random.Range(-5f, 5f));
