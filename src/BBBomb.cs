@@ -67,11 +67,11 @@ public class BBBomb : MonoBehaviour
         this.explosed = true;
 
 		if (this.isIceBomb) {
-			GameObject exploClone = Instantiate (this.iceExplosion, transform.position, transform.rotation) as GameObject;
+			Instantiate (this.iceExplosion, transform.position, transform.rotation);
 		} else {
 			
 			BBCameraShaker.Instance.Shake (BBCameraShaker.ShakeType.Bomb);
-			GameObject exploClone = Instantiate (this.explosion, transform.position, transform.rotation) as GameObject;
+			Instantiate (this.explosion, transform.position, transform.rotation);
 		}
 
 		if (BBPlayerPref.Instance.Sound.val) { 
