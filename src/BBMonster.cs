@@ -123,16 +123,16 @@ public class BBMonster : MonoBehaviour {
         // at least two materials.
         if (hat != null)
         {
-            switch ((int)hatType)
+            switch (hatType)
             {
-                case 0:
+                case enumHatType.None:
                     hat.SetActive(false);
                     break;
-                case 1:
+                case enumHatType.Black:
                     hat.SetActive(true);
                     hat.GetComponent<MeshRenderer>().material = hatMatLst[(int)hatType - 1];
                     break;
-                case 2:
+                case enumHatType.White:
                     hat.SetActive(true);
                     hat.GetComponent<MeshRenderer>().material = hatMatLst[(int)hatType - 1];
                     break;
