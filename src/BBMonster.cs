@@ -61,7 +61,7 @@ public class BBMonster : MonoBehaviour {
             }
         }
         Instantiate(explosion, position, 
-            base.transform.rotation);
+            transform.rotation);
     }
 
     public void SwitchSourcilFromRayCast()
