@@ -57,13 +57,13 @@ public class Tornado : MonoBehaviour
 			this.space = Space.World;
 		} else {
 			if (this.transform.position.x <= this.cubepointer.transform.position.x && this.transform.position.z <= this.cubepointer.transform.position.z)
-				this.pos = new Vector3((float) UnityEngine.Random.Range(2, 5), (float) -1*UnityEngine.Random.Range(2, 5), 0);
+				this.pos = new Vector3(UnityEngine.Random.Range(2, 5), -1*UnityEngine.Random.Range(2, 5), 0);
 			else if (this.transform.position.x <= this.cubepointer.transform.position.x && this.transform.position.z >= this.cubepointer.transform.position.z)
-				this.pos = new Vector3((float) UnityEngine.Random.Range(2, 5), (float) UnityEngine.Random.Range(2, 5), 0);
+				this.pos = new Vector3(UnityEngine.Random.Range(2, 5), UnityEngine.Random.Range(2, 5), 0);
 			else if (this.transform.position.x >= this.cubepointer.transform.position.x && this.transform.position.z >= this.cubepointer.transform.position.z)
-				this.pos = new Vector3((float) -1*UnityEngine.Random.Range(2, 5), (float) UnityEngine.Random.Range(2, 5), 0);
+				this.pos = new Vector3(-1*UnityEngine.Random.Range(2, 5), UnityEngine.Random.Range(2, 5), 0);
 			else if (this.transform.position.x >= this.cubepointer.transform.position.x && this.transform.position.z <= this.cubepointer.transform.position.z)
-				this.pos = new Vector3((float) -1*UnityEngine.Random.Range(2, 5), (float) -1*UnityEngine.Random.Range(2, 5), 0);
+				this.pos = new Vector3(-1*UnityEngine.Random.Range(2, 5), -1*UnityEngine.Random.Range(2, 5), 0);
 			this.space = Space.Self;
 		}
 		if (BBPlayerPref.Instance.Sound.val) { SoundEventManager.I.PlayLoop(screw); }
