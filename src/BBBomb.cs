@@ -78,14 +78,14 @@ public class BBBomb : MonoBehaviour
 			SoundEventManager.I.PlayMulti(this.explosionSound, 0f);
 		}
 
-        Vector3 newVector3 = transform.position;
+        Vector3 center = transform.position;
 
 		// + important: for optimisation, need Ignore Raycast layer..
 		int playerLayer = 10;
 		int bbLayer = 11;
 		int dynamicLayer = 13;
 		int layerMask = 1 | (1 << playerLayer) | (1 << bbLayer) | (1 << dynamicLayer);
-		Collider[] colliders = Physics.OverlapSphere(newVector3, this.radius, layerMask);
+		Collider[] colliders = Physics.OverlapSphere(center, this.radius, layerMask);
         foreach (Collider collider in colliders)
         {
             if (!collider || collider.gameObject == this.gameObject)
@@ -110,14 +110,14 @@ public class BBBomb : MonoBehaviour
 			if (collider.GetComponent<Rigidbody>() == null)
 				continue;
 
-			if (this.isIceBomb) { collider.GetComponent<Rigidbody>().AddExplosionForce (this.power/20, newVector3, this.radius, 3.0F); }
-			else { collider.GetComponent<Rigidbody>().AddExplosionForce(this.power, newVector3, this.radius, 3.0F); }
+			if (this.isIceBomb) { collider.GetComponent<Rigidbody>().AddExplosionForce (this.power/20, center, this.radius, 3.0F); }
+			else { collider.GetComponent<Rigidbody>().AddExplosionForce(this.power, center, this.radius, 3.0F); }
 			
 			if (collider.transform.root.GetComponent<BBMonster>() != null)
 			collider.transform.root.GetComponent<BBMonster>().SwitchSourcilFromRayCast(); 
         }
 
-		colliders = Physics.OverlapSphere(newVector3, this.radius/2.5F, layerMask);
+		colliders = Physics.OverlapSphere(center, this.radius/2.5F, layerMask);
 		foreach (Collider collider in colliders)
 		{
 			if (!collider || collider.gameObject == this.gameObject)

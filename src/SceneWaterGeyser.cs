@@ -102,8 +102,8 @@ public class SceneWaterGeyser : MonoBehaviour
 	{
 		BBCameraShaker.Instance.Shake(BBCameraShaker.ShakeType.Geyser);
 		
-		Vector3 newVector3 = vector + modifier;
-		Collider[] colliders = Physics.OverlapSphere(newVector3, this.radius);
+		Vector3 center = vector + modifier;
+		Collider[] colliders = Physics.OverlapSphere(center, this.radius);
 		foreach (Collider collider in colliders)
 		{
 			if (!collider || !collider.GetComponent<Rigidbody>())
@@ -111,8 +111,8 @@ public class SceneWaterGeyser : MonoBehaviour
 			
 			if (!GlobalVariable.Instance.BBBombExplosionItemList.Contains(collider.name) && !GlobalVariable.Instance.BBBombExplosionItemList.Contains(collider.tag))
 				continue;
-			if (modifier == Vector3.zero) collider.GetComponent<Rigidbody>().AddExplosionForce(this.power / 2, newVector3, this.radius, 3.0F);
-			else collider.GetComponent<Rigidbody>().AddExplosionForce(this.power, newVector3, this.radius, 3.0F);
+			if (modifier == Vector3.zero) collider.GetComponent<Rigidbody>().AddExplosionForce(this.power / 2, center, this.radius, 3.0F);
+			else collider.GetComponent<Rigidbody>().AddExplosionForce(this.power, center, this.radius, 3.0F);
 		}
 		if (!explosed) {
 			explosed = true;
