@@ -54,7 +54,7 @@ public class FractureNix : MonoBehaviour
                     break;
             }
 
-            GameObject newGameObject = (GameObject)Instantiate(instantiateOnBreak, base.transform.position + new Vector3(0, 0.5f, 0), base.transform.rotation * newRotation);
+            GameObject newGameObject = Instantiate(instantiateOnBreak, transform.position + new Vector3(0, 0.5f, 0), transform.rotation * newRotation);
 			// The parent's scale plus the prefab's offset from one. Example: parent (2,2,2) and
 			// prefab (1.5,1,1) give (2.5,2,2).
 			newGameObject.transform.localScale = transform.parent.localScale + (newGameObject.transform.localScale - Vector3.one);
