@@ -8,7 +8,6 @@ using System.Collections;
 public class BBCubeScript : MonoBehaviour {
     bool affraid = false;
     int bbBadID = -1;
-    public BBCubeScript() {}
     void Start () {
         affraid = false;
     }
