@@ -166,8 +166,7 @@ public static class Common
 	}
 	
 	static public T[] CloneMe<T>(this T[] tab) {
-		T[] result = new List<T>(tab).ToArray();
-		return (result);
+		return (new List<T>(tab).ToArray());
 	}
 	
 }
