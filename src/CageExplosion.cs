@@ -40,8 +40,8 @@ public class CageExplosion : MonoBehaviour {
     {
         if(exploseNow && !explosed)
         {
-            GameObject spark = (GameObject)(Instantiate(Sparkles, transform.position, transform.rotation));
-            GameObject BB = (GameObject)(Instantiate(BubbleBlast, transform.FindChild("BubbleBlastInCage").position, Quaternion.identity));
+            GameObject spark = Instantiate(Sparkles, transform.position, transform.rotation);
+            GameObject BB = Instantiate(BubbleBlast, transform.FindChild("BubbleBlastInCage").position, Quaternion.identity);
             BB.tag = "BubbleBlastInCage";
             if (isCinematicExplosion)
                 this.transform.FindChild("BubbleBlastInCage").gameObject.SetActive(false);
