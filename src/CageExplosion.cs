@@ -40,7 +40,7 @@ public class CageExplosion : MonoBehaviour {
     {
         if(exploseNow && !explosed)
         {
-            GameObject spark = Instantiate(Sparkles, transform.position, transform.rotation);
+            Instantiate(Sparkles, transform.position, transform.rotation);
             GameObject BB = Instantiate(BubbleBlast, transform.FindChild("BubbleBlastInCage").position, Quaternion.identity);
             BB.tag = "BubbleBlastInCage";
             if (isCinematicExplosion)

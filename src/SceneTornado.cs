@@ -79,8 +79,8 @@ public class SceneTornado : MonoBehaviour
         BBCameraShaker.Instance.Shake(BBCameraShaker.ShakeType.Tornado);
 
 
-		Vector3 newVector3 = vector + modifier;
-		Collider[] colliders = Physics.OverlapSphere(newVector3, this.radius);
+		Vector3 center = vector + modifier;
+		Collider[] colliders = Physics.OverlapSphere(center, this.radius);
 		foreach (Collider collider in colliders)
 		{
 			if (!collider || !collider.GetComponent<Rigidbody>())
@@ -88,8 +88,8 @@ public class SceneTornado : MonoBehaviour
 			
 			if (!GlobalVariable.Instance.BBBombExplosionItemList.Contains(collider.name) && !GlobalVariable.Instance.BBBombExplosionItemList.Contains(collider.tag))
 				continue;
-			if (modifier == Vector3.zero) collider.GetComponent<Rigidbody>().AddExplosionForce(this.power / 2, newVector3, this.radius, 3.0F);
-			else collider.GetComponent<Rigidbody>().AddExplosionForce(this.power, newVector3, this.radius, 3.0F);
+			if (modifier == Vector3.zero) collider.GetComponent<Rigidbody>().AddExplosionForce(this.power / 2, center, this.radius, 3.0F);
+			else collider.GetComponent<Rigidbody>().AddExplosionForce(this.power, center, this.radius, 3.0F);
 			
 			if (collider.transform.root.GetComponent<BBMonster>() != null)
 			collider.transform.root.GetComponent<BBMonster>().SwitchSourcilFromRayCast();
